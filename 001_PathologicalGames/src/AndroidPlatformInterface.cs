@@ -57,7 +57,7 @@ public class AndroidPlatformInterface : PlatformInterface
 		_plugin.Call("inputRewardKey");
 	}
 
-	override public void collectUserData( string eventName, string[] params1 )
+	override public void collectUserData( string eventName, params string[] params1 )
 	{
 		_plugin.Call("collectUserData", eventName, params1);
 	}
@@ -202,7 +202,7 @@ public class AndroidPlatformInterface : PlatformInterface
 
 	override public void setNotification()
 	{
-		_plugin.Call<int>("setNotification");
+		_plugin.Call("setNotification");
 	}
 
 	override public void PushMessage(string key, string msg)
@@ -214,7 +214,7 @@ public class AndroidPlatformInterface : PlatformInterface
 		return _plugin.Call<int>("isDiamondShow");
 	}
 
-	public virtual int isWxPaying()
+	override public int isWxPaying()
 	{
 		return _plugin.Call<int>("isWxPaying");
 	}

@@ -113,7 +113,7 @@ public class PlatformInterface
 		PlatformMessageHandle.getInstance().handle(j);
 	}
 	
-	public virtual void collectUserData (string eventName, string[] params1)
+	public virtual void collectUserData (string eventName, params string[] params1)
 	{
 		Debug.Log (getPlatform () + ":collectUserData");
 	}
@@ -123,7 +123,7 @@ public class PlatformInterface
 		Debug.Log (getPlatform () + ":getServerTime");
 		return Decimal.ToInt64(Decimal.Divide(((new DateTime(DateTime.Now.Ticks)).Ticks - (new DateTime(1970,1,1,8,0,0)).Ticks),10000));
 	}
-	public virtual int isPeldarexSound ()
+	public virtual int isAndgameSound ()
 	{
 		return -1;
 	}

@@ -36,6 +36,7 @@ public class ADManager
 
     public void advertise()
     {
+        PlatformInterface.getInstance().advertise(0);
     }
 
     public void advertisement(ADType type, Action callback)

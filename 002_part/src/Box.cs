@@ -33,6 +33,11 @@ public class Box : MonoBehaviour {
 	void OnEnable(){
 		if(EnableEvt != null)
 			EnableEvt();
+		OrderlyWindow.Opened(gameObject);
+	}
+
+	void OnDisable(){
+		OrderlyWindow.Closed(gameObject);
 	}
 
 	public void updateKey1Show( ) {

@@ -30,7 +30,7 @@ public class StartCamera : MonoBehaviour {
         }
         if (gameManager.Instance._dataManager.ADCanceled == 0)
         {
-            Invoke("AdvertiseDelay", 15);
+            logicManager.Instance.CancelAvertiseDelay();
         }
     }
 }

@@ -107,11 +107,11 @@ public class UIManager : MonoBehaviour {
         UIEventListener.Get(spinStart).onPress = onSpinButtonPressed;
         stopBtn.SetActive(false);
         stopBtn_auto.SetActive(false);
-        foreach (UIButton autoButton in autoList.GetComponentsInChildren<UIButton>()) {
+        foreach (UIButton autoButton in autoList.GetComponentsInChildren<UIButton>(true)) {
             UIEventListener.Get(autoButton.gameObject).onClick = onAutoSpinBtnClicked;
             // Each auto-spin button's count comes from its own label text. int.Parse throws if a
             // label is not a plain integer, which stops the rest of Start.
-            autoSpinMap[autoButton.gameObject] = int.Parse(autoButton.GetComponentInChildren<UILabel>().text);
+            autoSpinMap[autoButton.gameObject] = int.Parse(autoButton.GetComponentInChildren<UILabel>(true).text);
         }
         if (SaveDataManager.Instance != null) {
             _dataManager = SaveDataManager.Instance._dataManager;
@@ -491,11 +491,13 @@ public class UIManager : MonoBehaviour {
     }
 
     public void OnAddCoinButtonClicked() {
+        if (SlotManager.currentState != SlotState.Ready) return;
         shop.gameObject.SetActive(true);
         shop.setLabel(shopContor.labelType.COIN);
     }
 
     public void OnAddGemButtonClicked() {
+        if (SlotManager.currentState != SlotState.Ready) return;
         shop.gameObject.SetActive(true);
         shop.setLabel(shopContor.labelType.GEM);
     }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using PathologicalGames;
 using System.Collections;
-using JRFramework;
 using System;
 
 public class UIManagerForMainScene : MonoBehaviour
@@ -1217,7 +1216,7 @@ public class UIManagerForMainScene : MonoBehaviour
         {
             return true;
         }
-        if (_gm._dataManager.chestTotalNum() > 0)
+        if (gameManager.Instance._dataManager.chestTotalNum() > 0)
         {
             return true;
         }

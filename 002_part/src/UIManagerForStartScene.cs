@@ -300,6 +300,7 @@ public class UIManagerForStartScene : MonoBehaviour
         sign.TotalSignRewardEvent += TotalSignReward;
 
         sign.Init();
+        CheckSign();
 
 
         unityPlatformMessageHandle.InitSelf();
@@ -1051,9 +1052,7 @@ public class UIManagerForStartScene : MonoBehaviour
     void TotalSignReward(int totalDay)
     {
         TableItemtbl_sign item = Tabletbl_sign.Instance().FindItem(totalDay);
-        // Coins are added here directly before MultiReward receives the same amount; whether
-        // MultiReward also credits it depends on RewardMulti.
-        SaveDataManager.Instance._dataManager.coins = SaveDataManager.Instance._dataManager.coins + (int)item.m_totalcount;
+        // MultiReward credits the reward; coins are not added here as well.
 
 
         List<RewardInfo> list = new List<RewardInfo>();

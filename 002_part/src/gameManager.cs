@@ -167,9 +167,9 @@ public class gameManager : MonoBehaviour {
 
 	//被吃掉
 	public void coinCollect(GameObject coinObj,logicManager.coinDestroyAreaType destroyAreaType){
-		// Map-area triggers pass the coin itself. Other areas pass a child collider, so its parent
-		// is resolved, and a parentless object is ignored.
-		if (destroyAreaType == logicManager.coinDestroyAreaType.map) {
+		// The coin itself is passed on; a child collider resolves to its parent, and a parentless
+		// object is ignored.
+		if (coinObj.GetComponent<ItemUnit> () != null) {
 			logicManager.Instance.resolveDestroyedCoin (coinObj, destroyAreaType);
 		} else {
 			if (coinObj.transform.parent == null) {

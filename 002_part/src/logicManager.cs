@@ -403,7 +403,7 @@ public class logicManager : MonoBehaviour {
 					UIManagerForMainScene.Instance.updateKey1NumShow (true);
 				} else if (item.coinSpVaule == EItemSpVaule.Key2) {
 					_gm._dataManager.updateKey2Num (1);
-					UIManagerForMainScene.Instance.updateKey1NumShow (true);
+					UIManagerForMainScene.Instance.updateKey2NumShow (true);
 				}
 				break;
       case EItemType.Chest:

@@ -1,0 +1,8 @@
+/// <summary>
+/// 兑奖卡类型
+/// </summary>
+public enum CashPrizeType
+{
+	Recharge,
+	ShoppingCard,
+}

@@ -1,0 +1,6 @@
+public enum CoinChangeType
+{
+	ToLong,
+	ToBig,
+	ToHalfLong,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The new-monster notice of the main scene.
+/// </summary>
+public class NewMonster : MonoBehaviour {
+}

@@ -1,0 +1,5 @@
+public enum TurnplateType
+{
+	Item,
+	Gem,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// 场景名称，ToString() 即场景名
+/// </summary>
+public enum sceneType
+{
+	start,
+	loading,
+	main,
+	slots,
+}

@@ -1,0 +1,216 @@
+// Stands in for Unity's built-in components and assets: physics (colliders, Rigidbody, Collision), camera,
+// renderers and materials, TextEditor, Animator/Animation, AudioSource/AudioClip, ParticleSystem, yields.
+// Nothing is simulated: they record what the game sets and asks.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger;
+	}
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+	}
+
+	public class Collision
+	{
+		public Collision(GameObject other) { gameObject = other; }
+		public GameObject gameObject { get; private set; }
+		public Transform transform { get { return gameObject.transform; } }
+		public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
+		public Rigidbody rigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
+	}
+
+	public class Rigidbody : Component
+	{
+		/// <summary>Every force added, in order (not simulated).</summary>
+		[NonSerialized] public readonly List<Vector3> forces = new List<Vector3>();
+		[NonSerialized] bool sleeping;
+		Vector3 _velocity;
+		public Vector3 velocity { get { return _velocity; } set { _velocity = value; sleeping = false; } }
+		public Vector3 angularVelocity;
+		public float mass = 1f;
+		public bool isKinematic, useGravity = true;
+		public void AddForce(Vector3 force) { forces.Add(force); sleeping = false; }
+		public void Sleep() { sleeping = true; }
+		public void WakeUp() { sleeping = false; }
+		public bool IsSleeping() { return sleeping; }
+	}
+
+	// Screen = world minus the camera's position (z = depth in front of it); ScreenToWorldPoint is the inverse.
+	public class Camera : Behaviour
+	{
+		public int cullingMask = -1;
+		public float depth, orthographicSize = 5f;
+		public bool orthographic;
+		public static Camera main
+		{
+			get
+			{
+				Camera any = null, first = null;
+				foreach (GameObject g in EngineHost.objects)
+				{
+					if (!g.Live) continue;
+					Camera c = g.GetComponent<Camera>();
+					if ((object)c == null) continue;
+					bool on = c.enabled && g.activeInHierarchy;
+					if (on && g.tag == "MainCamera") return c;
+					if (on && (object)any == null) any = c;
+					if ((object)first == null) first = c;
+				}
+				return any ?? first;
+			}
+		}
+		public Vector3 WorldToScreenPoint(Vector3 position) { return position - transform.position; }
+		public Vector3 ScreenToWorldPoint(Vector3 position) { return position + transform.position; }
+	}
+
+	public class Renderer : Component
+	{
+		bool instanced;
+		public bool enabled { get; set; } = true;
+		public Material sharedMaterial;
+		// The first read gives this renderer its own copy, which then is its shared material too.
+		public Material material
+		{
+			get
+			{
+				if (!instanced) { sharedMaterial = (object)sharedMaterial == null ? new Material() : new Material(sharedMaterial); instanced = true; }
+				return sharedMaterial;
+			}
+			set { sharedMaterial = value; instanced = true; }
+		}
+	}
+	public class MeshRenderer : Renderer { }
+
+	public class Material : Object
+	{
+		public Material() { }
+		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; color = source.color; }
+		public Texture mainTexture { get; set; }
+		public Vector2 mainTextureOffset { get; set; }
+		public Color color { get; set; } = Color.white;
+	}
+	public class Texture : Object
+	{
+		public int width { get; set; }
+		public int height { get; set; }
+	}
+	public class RenderTexture : Texture
+	{
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+	}
+
+	public class GUIContent
+	{
+		public string text;
+		public GUIContent() { text = ""; }
+		public GUIContent(string text) { this.text = text; }
+	}
+	public static class GUIUtility
+	{
+		/// <summary>The clipboard TextEditor.Copy writes.</summary>
+		public static string systemCopyBuffer = "";
+	}
+	public class TextEditor
+	{
+		public GUIContent content = new GUIContent();
+		public string text { get { return content.text; } set { content.text = value; } }
+		public void OnFocus() { }
+		public void SelectAll() { }
+		public void Copy() { GUIUtility.systemCopyBuffer = content.text; }
+	}
+
+	public class RuntimeAnimatorController : Object { }
+
+	public struct AnimatorStateInfo
+	{
+		readonly string state;
+		internal AnimatorStateInfo(string state) { this.state = state; }
+		public bool IsName(string name) { return state == name; }
+	}
+
+	// Records parameters (a trigger reads true through GetBool until ResetTrigger) and the last state played.
+	public class Animator : Behaviour
+	{
+		[NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		[NonSerialized] string state;
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		public float speed { get; set; } = 1f;
+		public void SetTrigger(string name) { parameters[name] = true; }
+		public void ResetTrigger(string name) { parameters.Remove(name); }
+		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
+		public void SetFloat(string name, float value) { parameters[name] = value; }
+		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
+		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
+	}
+
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public class Animation : Behaviour
+	{
+		public WrapMode wrapMode;
+		[NonSerialized] bool playing;
+		public bool isPlaying { get { return playing; } }
+		public bool Play() { playing = true; return true; }
+		public bool Play(string animation) { playing = true; return true; }
+		public void Stop() { playing = false; }
+	}
+
+	public class AudioClip : Object
+	{
+		/// <summary>Seconds; placeholders last 1 s.</summary>
+		public float length { get; set; } = 1f;
+	}
+
+	// Plays on unscaled time, as audio does: a clip that doesn't loop stops playing after clip.length.
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f, pitch = 1f;
+		public bool loop, mute;
+		[NonSerialized] bool playing, paused;
+		[NonSerialized] float end, left;
+		public bool isPlaying { get { return playing && !paused && (loop || Time.realtimeSinceStartup < end); } }
+		public void Play() { if ((object)clip == null) return; playing = true; paused = false; end = Time.realtimeSinceStartup + clip.length; }
+		public void Pause() { if (isPlaying) { paused = true; left = end - Time.realtimeSinceStartup; } }
+		public void UnPause() { if (paused) { paused = false; end = Time.realtimeSinceStartup + left; } }
+		public void Stop() { playing = paused = false; }
+		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool loop = true;
+		[NonSerialized] bool playing;
+		public bool isPlaying { get { return playing; } }
+		public void Play() { playing = true; }
+		public void Stop() { playing = false; }
+	}
+
+	public class YieldInstruction { }
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner;
+		internal System.Collections.IEnumerator root;
+		internal readonly Stack<System.Collections.IEnumerator> stack = new Stack<System.Collections.IEnumerator>();
+		internal float until;
+		internal int frame;
+		internal Coroutine waitFor;
+		internal bool done;
+	}
+}
