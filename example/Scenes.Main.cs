@@ -28,7 +28,12 @@ public static partial class Scenes
 		Camera cam = Make<Camera>("Main Camera", root);
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 60f, -40f);
-		Make<EasyTouch>("EasyTouch", root);
+		// The intro camera turns first; touch and the main camera come on when it ends.
+		StartCamera intro = Make<StartCamera>("StartCamera", root);
+		intro.et = Make<EasyTouch>("EasyTouch", root);
+		intro.et.enabled = false;
+		intro._mainCamera = cam.gameObject;
+		cam.gameObject.SetActive(false);
 
 		mapManager map = Make<mapManager>("mapManager", root);
 		map.turnTable = Make<Animator>("turnTable", map.transform).gameObject;

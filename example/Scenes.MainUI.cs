@@ -42,12 +42,20 @@ public static partial class Scenes
 		item.table1st = Slices("table1st", item.transform);
 		item.table2nd = Slices("table2nd", item.transform);
 		Pub(item.banner = Make<TrunplatBanner_item>("banner", item.transform));
+		item.btn1st = Button("btn1st", item.transform, item.FirstStartBtnPressed);
+		item.btn2ndAgain = Button("btn2ndAgain", item.transform, item.SecondStartBtnPressed);
+		item.btn2ndGet = Button("btn2ndGet", item.transform, item.SecondGetPressed);
 		Pub(item);
-		Pub(ui.spin.turnplate_gem = Hidden(Make<Turnplate_gem>("turnplate_gem", ui.spin.transform)), 7);
+		Turnplate_gem gem = ui.spin.turnplate_gem = Hidden(Make<Turnplate_gem>("turnplate_gem", ui.spin.transform));
+		gem.btn1st = Button("btn1st", gem.transform, gem.FirstStartBtnPressed);
+		gem.btn2ndAgain = Button("btn2ndAgain", gem.transform, gem.SecondStartBtnPressed);
+		gem.btn2ndGet = Button("btn2ndGet", gem.transform, gem.SecondGetPressed);
+		Pub(gem, 7);
 		Pub(ui.spin);
 
 		ui.lvlUp = Make<LevelUp>("levelUp", t);
 		Pub(Hidden(ui.lvlUp));
+		Button("btn_close", ui.lvlUp.transform, ui.lvlUp.Close);
 		ui.shop = Shop(t);
 		ui.box = Box(t);
 		ui.collectionScreenMgr = Collection(t);
@@ -76,7 +84,7 @@ public static partial class Scenes
 		shop.coinButtons = Children("coin", shop.pages[0].transform, 4);
 		shop.gemButtons = Children("gem", shop.pages[1].transform, 3);
 		shop.itemButtons = Children("item", shop.pages[2].transform, 4);
-		shop.adButtons = new GameObject[] { Make<Transform>("ad", shop.pages[0].transform).gameObject, Make<Transform>("ad", shop.pages[1].transform).gameObject };
+		shop.adButtons = new GameObject[] { Button("ad", shop.pages[0].transform, shop.OnCoinADClicked).gameObject, Button("ad", shop.pages[1].transform, shop.OnGemADClicked).gameObject };
 		shop.propsPanel = Make<Transform>("props", shop.pages[2].transform);
 		return shop;
 	}

@@ -491,13 +491,11 @@ public class UIManager : MonoBehaviour {
     }
 
     public void OnAddCoinButtonClicked() {
-        if (SlotManager.currentState != SlotState.Ready) return;
         shop.gameObject.SetActive(true);
         shop.setLabel(shopContor.labelType.COIN);
     }
 
     public void OnAddGemButtonClicked() {
-        if (SlotManager.currentState != SlotState.Ready) return;
         shop.gameObject.SetActive(true);
         shop.setLabel(shopContor.labelType.GEM);
     }

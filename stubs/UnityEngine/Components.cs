@@ -13,17 +13,12 @@ namespace UnityEngine
 	}
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
 	}
 
 	public class Collision
 	{
 		public Collision(GameObject other) { gameObject = other; }
 		public GameObject gameObject { get; private set; }
-		public Transform transform { get { return gameObject.transform; } }
-		public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
 	}
 
 	public class Rigidbody : Component
@@ -33,9 +28,6 @@ namespace UnityEngine
 		[NonSerialized] bool sleeping;
 		Vector3 _velocity;
 		public Vector3 velocity { get { return _velocity; } set { _velocity = value; sleeping = false; } }
-		public Vector3 angularVelocity;
-		public float mass = 1f;
-		public bool isKinematic, useGravity = true;
 		public void AddForce(Vector3 force) { forces.Add(force); sleeping = false; }
 		public void Sleep() { sleeping = true; }
 		public void WakeUp() { sleeping = false; }
@@ -46,8 +38,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public int cullingMask = -1;
-		public float depth, orthographicSize = 5f;
-		public bool orthographic;
 		public static Camera main
 		{
 			get
@@ -73,7 +63,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		bool instanced;
-		public bool enabled { get; set; } = true;
 		public Material sharedMaterial;
 		// The first read gives this renderer its own copy, which then is its shared material too.
 		public Material material
@@ -91,19 +80,16 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Material() { }
-		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; color = source.color; }
+		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; }
 		public Texture mainTexture { get; set; }
 		public Vector2 mainTextureOffset { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 	public class Texture : Object
 	{
-		public int width { get; set; }
-		public int height { get; set; }
 	}
 	public class RenderTexture : Texture
 	{
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+		public RenderTexture(int width, int height, int depth) { }
 	}
 
 	public class GUIContent
@@ -120,9 +106,7 @@ namespace UnityEngine
 	public class TextEditor
 	{
 		public GUIContent content = new GUIContent();
-		public string text { get { return content.text; } set { content.text = value; } }
 		public void OnFocus() { }
-		public void SelectAll() { }
 		public void Copy() { GUIUtility.systemCopyBuffer = content.text; }
 	}
 
@@ -143,13 +127,8 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public float speed { get; set; } = 1f;
 		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters.Remove(name); }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
 	}
@@ -160,10 +139,7 @@ namespace UnityEngine
 	{
 		public WrapMode wrapMode;
 		[NonSerialized] bool playing;
-		public bool isPlaying { get { return playing; } }
 		public bool Play() { playing = true; return true; }
-		public bool Play(string animation) { playing = true; return true; }
-		public void Stop() { playing = false; }
 	}
 
 	public class AudioClip : Object
@@ -176,14 +152,13 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute;
+		public float volume = 1f;
+		public bool loop;
 		[NonSerialized] bool playing, paused;
 		[NonSerialized] float end, left;
-		public bool isPlaying { get { return playing && !paused && (loop || Time.realtimeSinceStartup < end); } }
-		public void Play() { if ((object)clip == null) return; playing = true; paused = false; end = Time.realtimeSinceStartup + clip.length; }
-		public void Pause() { if (isPlaying) { paused = true; left = end - Time.realtimeSinceStartup; } }
-		public void UnPause() { if (paused) { paused = false; end = Time.realtimeSinceStartup + left; } }
+		public bool isPlaying { get { return playing && !paused && (loop || Time.realTime < end); } }
+		public void Play() { if ((object)clip == null) return; playing = true; paused = false; end = Time.realTime + clip.length; }
+		public void Pause() { if (isPlaying) { paused = true; left = end - Time.realTime; } }
 		public void Stop() { playing = paused = false; }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 	}

@@ -25,18 +25,14 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
-		public static Object Instantiate(Object original) { return EngineHost.Clone(original, null, false, default(Vector3), default(Quaternion)); }
+		public static Object Instantiate(Object original) { return EngineHost.Clone(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)EngineHost.Clone(original, parent, false, default(Vector3), default(Quaternion)); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)EngineHost.Clone(original, null, true, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)EngineHost.Clone(original, parent, true, position, rotation); }
 		public static void Destroy(Object obj) { EngineHost.Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { EngineHost.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if ((object)obj != null) EngineHost.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
-			if ((object)go != null) go.transform.root.gameObject.keep = true;
+			if ((object)go != null) { Transform t = go.transform; while ((object)t._parent != null) t = t._parent; t.gameObject.keep = true; }
 		}
 	}
 
@@ -45,10 +41,8 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfField = true, asset, keep;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -56,14 +50,12 @@ namespace UnityEngine
 			Attach(transform);
 			EngineHost.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name) { foreach (Type t in components) AddComponent(t); }
 
 		internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
 		internal bool Live { get { if (destroyed) return false; for (Transform t = transform; (object)t != null; t = t._parent) if (t.gameObject.asset) return false; return true; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy { get { return activeSelfField && ((object)transform._parent == null || transform._parent.gameObject.activeInHierarchy); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -83,7 +75,6 @@ namespace UnityEngine
 			return c;
 		}
 		public T GetComponent<T>() { foreach (Component c in components) if (c is T) return (T)(object)c; return default(T); }
-		public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
 		public T[] GetComponents<T>() { List<T> r = new List<T>(); foreach (Component c in components) if (c is T) r.Add((T)(object)c); return r.ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { T[] a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default(T); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -91,11 +82,6 @@ namespace UnityEngine
 			List<T> r = new List<T>();
 			foreach (GameObject g in EngineHost.Tree(this, includeInactive)) r.AddRange(g.GetComponents<T>());
 			return r.ToArray();
-		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; (object)t != null; t = t._parent) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-			return default(T);
 		}
 		public void SendMessage(string methodName, object value = null) { EngineHost.Send(this, methodName, value == null ? new object[0] : new[] { value }); }
 
@@ -112,13 +98,9 @@ namespace UnityEngine
 		public Transform transform { get { return (object)gameObject == null ? null : gameObject.transform; } }
 		public override string name { get { return (object)gameObject == null ? base.name : gameObject.name; } set { if ((object)gameObject == null) base.name = value; else gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 	}
 
@@ -130,8 +112,26 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-		public Transform root { get { Transform t = this; while ((object)t._parent != null) t = t._parent; return t; } }
+		// Setting the parent keeps the world pose, as Unity's does.
+		public Transform parent
+		{
+			get { return _parent; }
+			set
+			{
+				if (ReferenceEquals(value, _parent)) return;
+				Vector3 pos = position, scale = lossyScale;
+				Quaternion rot = rotation;
+				bool was = gameObject.activeInHierarchy;
+				if ((object)_parent != null) _parent.children.Remove(this);
+				_parent = value;
+				if ((object)value != null) value.children.Add(this);
+				position = pos;
+				rotation = rot;
+				Vector3 ps = (object)value == null ? Vector3.one : value.lossyScale;
+				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+				if (was != gameObject.activeInHierarchy) EngineHost.ActiveChanged(gameObject, !was);
+			}
+		}
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
@@ -147,26 +147,7 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public bool IsChildOf(Transform p) { for (Transform t = this; (object)t != null; t = t._parent) if (ReferenceEquals(t, p)) return true; return false; }
 
-		public void SetParent(Transform p, bool worldPositionStays = true)
-		{
-			if (ReferenceEquals(p, _parent)) return;
-			Vector3 pos = position, scale = lossyScale;
-			Quaternion rot = rotation;
-			bool was = gameObject.activeInHierarchy;
-			if ((object)_parent != null) _parent.children.Remove(this);
-			_parent = p;
-			if ((object)p != null) p.children.Add(this);
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				Vector3 ps = (object)p == null ? Vector3.one : p.lossyScale;
-				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-			}
-			if (was != gameObject.activeInHierarchy) EngineHost.ActiveChanged(gameObject, !was);
-		}
 
 		public Vector3 position
 		{
@@ -179,7 +160,6 @@ namespace UnityEngine
 			set { localRotation = (object)_parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return (object)_parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -194,7 +174,6 @@ namespace UnityEngine
 	{
 		bool _enabled = true;
 		public bool enabled { get { return _enabled; } set { if (_enabled == value) return; _enabled = value; EngineHost.EnabledChanged(this); } }
-		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -205,12 +184,8 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.Invoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-		public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, routine, null); }
-		public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, null, routine); }
-		public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null, null); }
-		public static void print(object message) { Debug.Log(message); }
+		public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, routine); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }

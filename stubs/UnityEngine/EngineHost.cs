@@ -201,7 +201,7 @@ namespace UnityEngine
 					foreach (Component c in g.components) if (c is MonoBehaviour) list.Add((MonoBehaviour)c);
 			foreach (MonoBehaviour b in list)
 				if (nowActive) Wake(b);
-				else { Sleep(b); StopCoroutines(b, null, null); }
+				else { Sleep(b); StopCoroutines(b, null); }
 		}
 
 		internal static void EnabledChanged(Behaviour bh)
@@ -250,11 +250,11 @@ namespace UnityEngine
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null) return;
 			CancelInvoke(b, null);
-			StopCoroutines(b, null, null);
+			StopCoroutines(b, null);
 		}
 
 		// ---- Instantiate ----
-		internal static Object Clone(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
+		internal static Object Clone(Object original)
 		{
 			if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
@@ -270,8 +270,6 @@ namespace UnityEngine
 			GameObject root = CopyTree(src, null, map, pairs);
 			root.name = src.name + "(Clone)";
 			for (int i = 0; i < pairs.Count; i += 2) CopyFields(pairs[i], pairs[i + 1], map);
-			if ((object)parent != null) root.transform.SetParent(parent, false);
-			if (placed) { root.transform.position = position; root.transform.rotation = rotation; }
 			for (int i = 1; i < pairs.Count; i += 2) if (pairs[i] is MonoBehaviour) { behaviours.Add((MonoBehaviour)pairs[i]); Wake((MonoBehaviour)pairs[i]); }
 			return (Object)map[original];
 		}
@@ -280,7 +278,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name);
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.activeSelfField = src.activeSelfField;
 			Transform t = go.transform, st = src.transform;
 			map[src] = go;
@@ -346,8 +343,6 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour b, string name) { return invokes.Exists(i => ReferenceEquals(i.target, b) && i.method == name); }
-
 		static void RunInvokes()
 		{
 			List<Invocation> due = invokes.FindAll(i => i.due <= Time.time);
@@ -396,10 +391,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour b, IEnumerator routine, Coroutine one)
+		internal static void StopCoroutines(MonoBehaviour b, IEnumerator routine)
 		{
 			foreach (Coroutine co in coroutines)
-				if (ReferenceEquals(co.owner, b) && (routine == null || ReferenceEquals(co.root, routine)) && (one == null || ReferenceEquals(co, one))) co.done = true;
+				if (ReferenceEquals(co.owner, b) && (routine == null || ReferenceEquals(co.root, routine))) co.done = true;
 		}
 	}
 }

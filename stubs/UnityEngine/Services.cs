@@ -14,22 +14,20 @@ namespace UnityEngine
 		static float _timeScale = 1f;
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
+		internal static float realTime { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get { return _timeScale; } set { _timeScale = value; } }
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
-			realtimeSinceStartup += dt;
+			realTime += dt;
 			deltaTime = dt * _timeScale;
 			time += deltaTime;
 			frameCount++;
 		}
-		internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f; frameCount = 0; _timeScale = 1f; }
+		internal static void Reset() { time = deltaTime = realTime = 0f; frameCount = 0; _timeScale = 1f; }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, Menu = 319 }
+	public enum KeyCode { None = 0, Escape = 27, F12 = 293 }
 
 	public static class Input
 	{
@@ -39,12 +37,6 @@ namespace UnityEngine
 		internal static void BeginFrame() { down.UnionWith(pressed); pressed.Clear(); }
 		internal static void EndFrame() { down.Clear(); }
 		internal static void Reset() { pressed.Clear(); down.Clear(); }
-	}
-
-	public static class Screen
-	{
-		public static int width { get { return 720; } }
-		public static int height { get { return 1280; } }
 	}
 
 	public static class Debug
@@ -121,13 +113,10 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Data.Remove(key)) Write(); }
-		public static void DeleteAll() { Data.Clear(); Write(); }
 		public static void Save() { }
 	}
 

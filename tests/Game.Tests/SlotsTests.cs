@@ -228,14 +228,12 @@ public class SlotsTests : GameTest
 	}
 
 	[Fact]
-	public void ShopAndCashPrizeOpenOnlyWhileTheReelsAreIdle()
+	public void CashPrizeOpensOnlyWhileTheReelsAreIdleAndTheShopOpens()
 	{
 		Open();
 		NGUIHost.Click(ui.spinStart);
 		EngineHost.Frame();
-		ui.OnAddCoinButtonClicked();
 		ui.onCashprizeBtnClicked();
-		Assert.False(ui.shop.gameObject.activeSelf);
 		Assert.False(ui.cashprize.gameObject.activeSelf);
 
 		RunUntilIdle();
