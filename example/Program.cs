@@ -9,8 +9,9 @@ using UnityEngine;
 /// The start: plays the host's part of Unity. Loads the "start" scene, then runs one host event a line,
 /// from the script file given as argument or from standard input:
 ///   frames N | seconds S | touch X,Y | click OBJECT | click OBJECT.Method | ITEM enters AREA | ITEM hits MONSTER
-///   key Escape | pause | resume | quit
-/// and prints what the game shows: its log, the labels and sprites that change, windows that open and close, scene loads.
+///   swipe PAGE (the scroll view centers on it) | event OBJECT Method (an animation event) | key Escape | pause | resume | quit
+/// (OBJECT: a name, or a path NAME/child/child), and prints what the game shows: its log, the labels, sprites
+/// and numbers that change, windows that open and close, scene loads, and on quit the saved values.
 /// </summary>
 public static class Program
 {
@@ -65,6 +66,15 @@ public static class Program
 				CallPublic(target, w[1].Substring(dot + 1));
 			EngineHost.Frame();
 			return;
+		case "swipe":
+			Transform page = Find(w[1]).transform;
+			page.parent.GetComponent<UICenterOnChild>().CenterOn(page);
+			EngineHost.Frame();
+			return;
+		case "event":
+			EngineHost.Send(Find(w[1]), w[2]);
+			EngineHost.Frame();
+			return;
 		case "key":
 			EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
 			EngineHost.Frame();
@@ -92,9 +102,13 @@ public static class Program
 		EngineHost.Frame();
 	}
 
+	/// <summary>A live object by name, or by a path "parent/child" below a named object.</summary>
 	static GameObject Find(string name)
 	{
-		GameObject go = EngineHost.FindObject(name) ?? EngineHost.FindObject(name + "(Clone)");
+		string[] path = name.Split(new[] { '/' }, 2);
+		GameObject go = EngineHost.FindObject(path[0] + "(Clone)") ?? EngineHost.FindObject(path[0]);
+		if (go != null && path.Length > 1)
+			go = go.transform.Find(path[1]) != null ? go.transform.Find(path[1]).gameObject : null;
 		if (go == null)
 			throw new ArgumentException("no object " + name);
 		return go;
@@ -123,19 +137,34 @@ public static class Program
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				string now = c is UILabel ? "label " + ((UILabel)c).text
-					: c is UISprite ? "sprite " + ((UISprite)c).spriteName
-					: c is OrderlyWindow ? (go.activeInHierarchy ? "window open" : "window closed")
+					: c is UISprite && !go.name.StartsWith("num") ? "sprite " + ((UISprite)c).spriteName
+					: c is Transform && go.transform.Find("num0") != null ? "number " + Digits(go.transform)
+					: c is OrderlyWindow || c is TweenScale ? (go.activeInHierarchy ? "opened" : "closed")
 					: null;
 				string before;
-				if (now == null || !go.activeInHierarchy && !(c is OrderlyWindow) || shown.TryGetValue(c, out before) && before == now)
+				bool window = c is OrderlyWindow || c is TweenScale;
+				if (now == null || !go.activeInHierarchy && !window || shown.TryGetValue(c, out before) && before == now)
 					continue;
-				if (before != null || (c is OrderlyWindow ? go.activeInHierarchy : !now.EndsWith(" ")))
+				if (before != null || (window ? go.activeInHierarchy : !now.EndsWith(" ")))
 					Console.WriteLine("  " + go.name + ": " + now);
 				shown[c] = now;
 			}
 		}
 		foreach (Component c in shown.Keys.Where(k => k == null).ToList())
 			shown.Remove(c);
+	}
+
+	/// <summary>The number CommonMethods.DspNumNGUI shows on the digit sprites num0, num1, ... under t.</summary>
+	static string Digits(Transform t)
+	{
+		string digits = "";
+		for (int i = 0; i < t.childCount; i++)
+		{
+			UISprite digit = t.GetChild(i).GetComponent<UISprite>();
+			if (digit != null && digit.gameObject.activeSelf && digit.spriteName.Length > 0)
+				digits += digit.spriteName.Substring(digit.spriteName.Length - 1);
+		}
+		return digits;
 	}
 
 	static void PrintSaved()
@@ -145,6 +174,8 @@ public static class Program
 			return;
 		Console.WriteLine("saved: coins " + dm.getCurrentCoinsNum() + ", gems " + dm.getCurrentGemsNum() + ", keys " + dm.getKey1Num() + "/" + dm.getKey2Num());
 		for (int hero = 0; hero < dm.level.Length; hero++)
-			Console.WriteLine("saved: hero " + hero + " level " + dm.level[hero] + ", exp " + dm.exp[hero]);
+			Console.WriteLine("saved: hero " + hero + " level " + dm.level[hero] + ", exp " + dm.exp[hero]
+				+ ", board " + XML.getCoinData("saveCoinData_" + (HeroType)hero).Count + " items, "
+				+ XML.getMonsterData("saveMonsterData_" + (HeroType)hero).Count + " monsters");
 	}
 }

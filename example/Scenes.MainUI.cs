@@ -29,6 +29,7 @@ public static partial class Scenes
 		ui.numChest = Make<Transform>("num", Make<Transform>("badge", Make<TweenRotation>("btn_chest", hud).transform));
 		ui._missionprogressBar = Make<UISlider>("bar", Make<TweenScale>("missionBar", hud).transform);
 		ui.transStageBtn = Make<Animator>("btn_transStage", hud);
+		ui.transStageBtn.gameObject.AddComponent<Button500>();
 		ui.coinNumIcon = Icon("coinIcon", hud, "coin");
 		ui.gemNumIcon = Icon("gemIcon", hud, "gem");
 		ui.foundationCtl = Make<foundationControl>("foundation", t);

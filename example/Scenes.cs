@@ -10,11 +10,16 @@ public static partial class Scenes
 {
 	public static void RegisterAll()
 	{
-		EngineHost.RegisterScene("start", BuildStart);
-		EngineHost.RegisterScene("loading", BuildLoading);
-		EngineHost.RegisterScene("main", BuildMain);
-		EngineHost.RegisterScene("slots", BuildSlots);
+		Scene("start", BuildStart);
+		Scene("loading", BuildLoading);
+		Scene("main", BuildMain);
+		Scene("slots", BuildSlots);
 		RegisterPrefabs();
+	}
+
+	static void Scene(string name, Action build)
+	{
+		EngineHost.RegisterScene(name, () => { Console.WriteLine("scene " + name); build(); });
 	}
 
 	/// <summary>A new object with component T, under parent when given.</summary>

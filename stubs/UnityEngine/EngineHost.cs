@@ -303,8 +303,21 @@ namespace UnityEngine
 		{
 			for (Type k = src.GetType(); k != typeof(Component); k = k.BaseType)
 				if (k != typeof(MonoBehaviour)) foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if (typeof(Delegate).IsAssignableFrom(f.FieldType))
+						f.SetValue(dst, RemapDelegate((Delegate)f.GetValue(src), map));
+					else if (!f.IsDefined(typeof(NonSerializedAttribute), false))
 						f.SetValue(dst, Remap(f.GetValue(src), map));
+		}
+
+		/// <summary>What a prefab wires to its own components (a button's click) points at the copy; other handlers are dropped.</summary>
+		static Delegate RemapDelegate(Delegate d, Dictionary<object, object> map)
+		{
+			Delegate result = null;
+			object m;
+			if (d != null)
+				foreach (Delegate e in d.GetInvocationList())
+					if (e.Target is Object && map.TryGetValue(e.Target, out m)) result = Delegate.Combine(result, Delegate.CreateDelegate(d.GetType(), m, e.Method));
+			return result;
 		}
 
 		static object Remap(object v, Dictionary<object, object> map)
@@ -326,6 +339,14 @@ namespace UnityEngine
 				IList l = (IList)Activator.CreateInstance(t);
 				foreach (object e in (IList)v) l.Add(Remap(e, map));
 				return l;
+			}
+			if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly)
+			{
+				// [Serializable] classes are copied by value, as Unity serialises them.
+				object c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					f.SetValue(c, Remap(f.GetValue(v), map));
+				return c;
 			}
 			return v;
 		}
