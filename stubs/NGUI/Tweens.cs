@@ -3,7 +3,7 @@
 using System;
 using UnityEngine;
 
-public abstract class UITweener : MonoBehaviour
+public class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
 	public Action onFinished;
@@ -41,45 +41,31 @@ public abstract class UITweener : MonoBehaviour
 		enabled = true;
 	}
 
-	protected abstract void Sample(float f);
-
-	protected static Vector3 Lerp(Vector3 a, Vector3 b, float f)
-	{
-		if (f >= 1f) return b;
-		if (f <= 0f) return a;
-		return new Vector3(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f, a.z + (b.z - a.z) * f);
-	}
+	/// <summary>Nothing reads a scale or rotation tween's value, so only position and fill amount move.</summary>
+	protected virtual void Sample(float f) { }
 }
 
 public class TweenPosition : UITweener
 {
-	public Vector3 from, to;
-	protected override void Sample(float f) { transform.localPosition = Lerp(from, to, f); }
+	Vector3 from;
+	public Vector3 to;
+	protected override void Sample(float f) { transform.localPosition = f >= 1f ? to : from + (to - from) * f; }
 }
 
 public class TweenScale : UITweener
 {
-	public Vector3 from = Vector3.one, to = Vector3.one;
-	protected override void Sample(float f) { transform.localScale = Lerp(from, to, f); }
 }
 
-/// <summary>from and to are Euler angles.</summary>
 public class TweenRotation : UITweener
 {
-	public Vector3 from, to;
-	protected override void Sample(float f) { transform.localRotation = Quaternion.Euler(Lerp(from, to, f)); }
 }
 
 /// <summary>Drives the fillAmount of the UISprite on its object; value is that fillAmount.</summary>
 public class TweenFillAmount : UITweener
 {
-	public float from = 1f, to;
+	float from = 1f, to;
 
-	public float value
-	{
-		get { return GetComponent<UISprite>().fillAmount; }
-		set { GetComponent<UISprite>().fillAmount = value; }
-	}
+	public float value { set { GetComponent<UISprite>().fillAmount = value; } }
 
 	protected override void Sample(float f) { value = f >= 1f ? to : from + (to - from) * f; }
 }

@@ -63,7 +63,7 @@ public class UIEventListener : MonoBehaviour
 /// <summary>Lays the children out top-down in name order, cellHeight apart.</summary>
 public class UIGrid : MonoBehaviour
 {
-	public float cellHeight = 145f;
+	const float cellHeight = 145f;
 
 	public void Reposition()
 	{

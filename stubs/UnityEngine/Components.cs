@@ -17,7 +17,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collision(GameObject other) { gameObject = other; }
+		internal Collision(GameObject other) { gameObject = other; }
 		public GameObject gameObject { get; private set; }
 	}
 
@@ -60,7 +60,7 @@ namespace UnityEngine
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position + transform.position; }
 	}
 
-	public class Renderer : Component
+	public class MeshRenderer : Component
 	{
 		bool instanced;
 		public Material sharedMaterial;
@@ -75,12 +75,11 @@ namespace UnityEngine
 			set { sharedMaterial = value; instanced = true; }
 		}
 	}
-	public class MeshRenderer : Renderer { }
 
 	public class Material : Object
 	{
 		public Material() { }
-		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; }
+		internal Material(Material source) { name = source.name; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; }
 		public Texture mainTexture { get; set; }
 		public Vector2 mainTextureOffset { get; set; }
 	}
@@ -89,25 +88,17 @@ namespace UnityEngine
 	}
 	public class RenderTexture : Texture
 	{
-		public RenderTexture(int width, int height, int depth) { }
 	}
 
 	public class GUIContent
 	{
-		public string text;
-		public GUIContent() { text = ""; }
-		public GUIContent(string text) { this.text = text; }
-	}
-	public static class GUIUtility
-	{
-		/// <summary>The clipboard TextEditor.Copy writes.</summary>
-		public static string systemCopyBuffer = "";
+		public GUIContent(string text) { }
 	}
 	public class TextEditor
 	{
-		public GUIContent content = new GUIContent();
+		public GUIContent content;
 		public void OnFocus() { }
-		public void Copy() { GUIUtility.systemCopyBuffer = content.text; }
+		public void Copy() { }
 	}
 
 	public class RuntimeAnimatorController : Object { }
@@ -129,17 +120,16 @@ namespace UnityEngine
 		public void SetTrigger(string name) { parameters[name] = true; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
-		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; }
+		public void Play(string stateName) { state = stateName; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Once = 1, Loop = 2 }
 
 	public class Animation : Behaviour
 	{
 		public WrapMode wrapMode;
-		[NonSerialized] bool playing;
-		public bool Play() { playing = true; return true; }
+		public void Play() { }
 	}
 
 	public class AudioClip : Object
@@ -148,7 +138,7 @@ namespace UnityEngine
 		public float length { get; set; } = 1f;
 	}
 
-	// Plays on unscaled time, as audio does: a clip that doesn't loop stops playing after clip.length.
+	// Plays on unscaled time, as audio does: a clip that doesn't loop stops playing after clip.length; Play resumes a paused clip.
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -157,35 +147,31 @@ namespace UnityEngine
 		[NonSerialized] bool playing, paused;
 		[NonSerialized] float end, left;
 		public bool isPlaying { get { return playing && !paused && (loop || Time.realTime < end); } }
-		public void Play() { if ((object)clip == null) return; playing = true; paused = false; end = Time.realTime + clip.length; }
+		public void Play() { if ((object)clip == null) return; end = Time.realTime + (paused ? left : clip.length); playing = true; paused = false; }
 		public void Pause() { if (isPlaying) { paused = true; left = end - Time.realTime; } }
 		public void Stop() { playing = paused = false; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public class ParticleSystem : Component
 	{
 		public bool loop = true;
-		[NonSerialized] bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
-	public class YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal System.Collections.IEnumerator root;
 		internal readonly Stack<System.Collections.IEnumerator> stack = new Stack<System.Collections.IEnumerator>();
 		internal float until;
 		internal int frame;
-		internal Coroutine waitFor;
 		internal bool done;
 	}
 }

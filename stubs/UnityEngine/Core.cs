@@ -101,7 +101,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -148,7 +147,6 @@ namespace UnityEngine
 			return t;
 		}
 
-
 		public Vector3 position
 		{
 			get { return (object)_parent == null ? localPosition : _parent.TransformPoint(localPosition); }
@@ -159,10 +157,10 @@ namespace UnityEngine
 			get { return (object)_parent == null ? localRotation : _parent.rotation * localRotation; }
 			set { localRotation = (object)_parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return (object)_parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
-		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-		public Vector3 InverseTransformPoint(Vector3 p)
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
+		Vector3 lossyScale { get { return (object)_parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
+		Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+		Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 s = lossyScale, q = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(Div(q.x, s.x), Div(q.y, s.y), Div(q.z, s.z));
@@ -182,7 +180,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { EngineHost.Invoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.Invoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 		public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, routine); }

@@ -40,7 +40,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); scenes.Clear(); resources.Clear(); invokes.Clear(); coroutines.Clear();
 			timedDestroys.Clear(); pendingDestroys.Clear(); deferred.Clear(); Exceptions.Clear();
 			pendingScene = null; deferDepth = 0; quitPending = QuitRequested = false;
-			Time.Reset(); Input.Reset(); GUIUtility.systemCopyBuffer = "";
+			Time.Reset(); Input.Reset();
 			Application.persistentDataPath = persistentDataPath;
 			PlayerPrefs.Load();
 			if (OnReset != null) OnReset();
@@ -101,9 +101,8 @@ namespace UnityEngine
 			if (OnUpdate != null) OnUpdate();
 			RunInvokes();
 			foreach (Coroutine co in coroutines.ToArray())
-				if (!co.done && co.frame < Time.frameCount && Time.time >= co.until && (co.waitFor == null || co.waitFor.done)) Step(co);
+				if (!co.done && co.frame < Time.frameCount && Time.time >= co.until) Step(co);
 			coroutines.RemoveAll(c => c.done);
-			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.started && b.isOn && !b.destroyed) Call(b, "LateUpdate");
 			foreach (KeyValuePair<Object, float> d in timedDestroys.ToArray())
 				if (d.Value <= Time.time) { timedDestroys.Remove(d); Destroy(d.Key, 0f); }
 			while (pendingDestroys.Count > 0)
@@ -128,7 +127,6 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && !c.destroyed) Call((MonoBehaviour)c, method, args);
 		}
 		public static void Trigger(Component area, Collider other) { Send(area.gameObject, "OnTriggerEnter", other); }
-		public static void TriggerExit(Component area, Collider other) { Send(area.gameObject, "OnTriggerExit", other); }
 		public static void Collide(GameObject receiver, GameObject other) { Send(receiver, "OnCollisionEnter", new Collision(other)); }
 
 		// ---- messages ----
@@ -396,7 +394,6 @@ namespace UnityEngine
 		static void Step(Coroutine co)
 		{
 			co.frame = Time.frameCount;
-			co.waitFor = null;
 			while (!co.done)
 			{
 				IEnumerator top = co.stack.Peek();
@@ -407,7 +404,6 @@ namespace UnityEngine
 				object cur = top.Current;
 				if (cur is IEnumerator) { co.stack.Push((IEnumerator)cur); continue; }
 				co.until = cur is WaitForSeconds ? Time.time + ((WaitForSeconds)cur).seconds : Time.time;
-				co.waitFor = cur as Coroutine;
 				return;
 			}
 		}

@@ -27,7 +27,7 @@ namespace UnityEngine
 		internal static void Reset() { time = deltaTime = realTime = 0f; frameCount = 0; _timeScale = 1f; }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, F12 = 293 }
+	public enum KeyCode { Escape = 27, F12 = 293 }
 
 	public static class Input
 	{
@@ -85,14 +85,14 @@ namespace UnityEngine
 				string[] p = line.Split('\t');
 				if (p.Length != 3) continue;
 				string v = Unescape(p[2]);
-				data[Unescape(p[1])] = p[0] == "i" ? (object)int.Parse(v, CultureInfo.InvariantCulture) : p[0] == "f" ? (object)float.Parse(v, CultureInfo.InvariantCulture) : v;
+				data[Unescape(p[1])] = p[0] == "i" ? (object)int.Parse(v, CultureInfo.InvariantCulture) : v;
 			}
 		}
 		static void Write()
 		{
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, object> kv in data)
-				lines.Add((kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Escape(kv.Key) + "\t" + Escape(Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
+				lines.Add((kv.Value is int ? "i" : "s") + "\t" + Escape(kv.Key) + "\t" + Escape(Convert.ToString(kv.Value, CultureInfo.InvariantCulture)));
 			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllLines(FilePath, lines);
 		}
