@@ -144,7 +144,6 @@ public static partial class Scenes
 			ui.stagesNormal[i] = Make<Transform>("stageNormal" + i, root).gameObject;
 			ui.cannotUnlocks[i] = Make<Transform>("cannotUnlock" + i, root).gameObject;
 		}
-		ui.collectionItems = Make<startCollectionItems>("collectionItems", root);
 		ui._uitextureBg = Make<UITexture>("bg", root);
 		ui.effectCamera = Make<Transform>("effectCamera", root).gameObject;
 		ui.btn_doubleLibao = Make<Transform>("btn_doubleLibao", root).gameObject;

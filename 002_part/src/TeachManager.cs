@@ -92,16 +92,13 @@ public class TeachManager : MonoBehaviour
 	public void ShowTeachGuide(TeachType_Guide type, bool bOnce = true)
 	{
 		string key = "TeachGuide_" + type.ToString();
-		if (bOnce && PlayerPrefs.GetInt(key, 0) == 1)
+		if (bShowing || (bOnce && PlayerPrefs.GetInt(key, 0) == 1))
 		{
 			return;
 		}
 		PlayerPrefs.SetInt(key, 1);
-		if (!bShowing)
-		{
-			view.content.text = type.ToString();
-			view.gameObject.SetActive(true);
-		}
+		view.content.text = type.ToString();
+		view.gameObject.SetActive(true);
 	}
 
 	public void CheckShowGuideTeach(TeachType_Guide type)

@@ -4,7 +4,6 @@
 public enum sceneType
 {
 	start,
-	loading,
 	main,
 	slots,
 }

@@ -256,6 +256,10 @@ public class StartTests : GameTest
 		NGUIHost.Click(TeachManager.Instance.view.gameObject);
 		Assert.True(UIManagerForMainScene.Instance.gameScreen.gameObject.activeSelf);
 		Assert.True(TeachManager.Instance.IsViewTeachFinished(TeachType_View.FirstEnter));
+
+		// The intro's end starts the idle-ad countdown.
+		EngineHost.RunSeconds(15.1f);
+		Assert.Contains("advertise", com.socogame.platform.Platform.Requests);
 	}
 
 	[Fact]
