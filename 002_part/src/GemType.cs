@@ -1,11 +1,4 @@
-//宝石类型，第i个宝石为i+1
+//宝石类型，第i个宝石为i+1（1..7），只按数值使用
 public enum GemType
 {
-	Gem1 = 1,
-	Gem2,
-	Gem3,
-	Gem4,
-	Gem5,
-	Gem6,
-	Gem7,
 }

@@ -9,7 +9,6 @@ public class MonsterManager : MonoBehaviour {
 	private gameManager _gm;
 	private monster[] current;	//与mapManager.monsterDummy对应
 	private List<int> refreshList = new List<int> ();	//当前等级可刷出的怪物
-	private Dictionary<MonsterType, int> monsterCount = new Dictionary<MonsterType, int> ();
 	private bool bossForTeachCreated = false;
 
 	public void Init () {
@@ -66,7 +65,6 @@ public class MonsterManager : MonoBehaviour {
 		if (m.data.type == MonsterBaseData.MonsterBaseType.boss) {
 			_gm._dataManager.UpdateCurrentBossId (_gm._hero, pid);
 		}
-		UpdateMonsterCount ((MonsterType)pid, 1);
 		current [slot] = m;
 		return m;
 	}
@@ -87,10 +85,8 @@ public class MonsterManager : MonoBehaviour {
 		CheckMonsters ();
 	}
 
+	//怪物数量没有读取者
 	public void UpdateMonsterCount (MonsterType type, int delta) {
-		int n;
-		monsterCount.TryGetValue (type, out n);
-		monsterCount [type] = n + delta;
 	}
 
 	/// <summary>
@@ -104,7 +100,6 @@ public class MonsterManager : MonoBehaviour {
 		foreach (KeyValuePair<int, MonsterBaseData.MonsterBaseUnit> kv in _gm._bdm._monsterBaseData.getList ()) {
 			if (kv.Value.type == MonsterBaseData.MonsterBaseType.boss) {
 				if (current [0] != null) {
-					UpdateMonsterCount (current [0].type, -1);
 					Remove (0);
 				}
 				monster boss = Spawn (kv.Key, 0);

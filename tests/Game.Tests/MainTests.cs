@@ -109,17 +109,18 @@ public class MainTests : GameTest
 	{
 		Main(0);
 		DataManager dm = Dm;
-		int coins = dm.coins, exp = dm.exp[0], skill1 = dm.skill1Num, skill2 = dm.skill2Num, key1 = dm.key1, key2 = dm.key2, laba = dm.freeLaba;
+		int coins = dm.coins, gems = dm.gems, exp = dm.exp[0], skill1 = dm.skill1Num, skill2 = dm.skill2Num, key1 = dm.key1, key2 = dm.key2, laba = dm.freeLaba;
 		int chests = dm.chestNum(EItemSpVaule.BAOXIANG), left = OnTable(8) + OnTable(9);
-		foreach (int id in new[] { 1, 8, 9, 49, 50, 45, 53, 33, 39, 30 })
+		foreach (int id in new[] { 1, 6, 8, 9, 49, 50, 45, 53, 33, 39, 30 })
 			Enter("mainArea", Spawn(id));
 		EngineHost.Frames(3);
 		OpenEgg egg = UIManagerForMainScene.Instance.GetComponentInChildren<OpenEgg>();
 		Assert.NotEqual("", egg.nameLabel.text);
 		egg.Close();
 		EngineHost.Frames(3);
-		Assert.Equal(coins + 1, (int)dm.coins);
-		Assert.Equal(exp + 1, dm.exp[0]);
+		Assert.Equal(coins + 2, (int)dm.coins);
+		Assert.Equal(gems + 1, (int)dm.gems);
+		Assert.Equal(exp + 3, dm.exp[0]);
 		Assert.Equal(skill1 + 1, (int)dm.skill1Num);
 		Assert.Equal(skill2 + 1, (int)dm.skill2Num);
 		Assert.Equal(key1 + 1, (int)dm.key1);
@@ -134,7 +135,7 @@ public class MainTests : GameTest
 		for (int i = 0; i < 10; i++)
 			Enter(i % 2 == 0 ? "sideAreaL" : "sideAreaR", Spawn(1));
 		Assert.Equal(pool + 1, (int)dm.poolCoins[0]);
-		Assert.Equal(coins + 1, (int)dm.coins);
+		Assert.Equal(coins + 2, (int)dm.coins);
 		NoErrors();
 	}
 
