@@ -20,8 +20,6 @@ public class LevelUp : OrderlyWindow {
 	}
 
 	public override void Process(){
-		if(levels.Count == 0)
-			return;
 		gameObject.SetActive(true);
 		Opened(gameObject);
 		levelLabel.text = levels[0].ToString();
@@ -32,9 +30,7 @@ public class LevelUp : OrderlyWindow {
 
 	public void Close(){
 		gameObject.SetActive(false);
-		// GetReward gives null for a level without a row.
-		if(currReward != null)
-			logicManager.Instance.uplevelReward(currReward);
+		logicManager.Instance.uplevelReward(currReward);
 		Closed(gameObject);
 	}
 }

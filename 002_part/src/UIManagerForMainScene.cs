@@ -1216,7 +1216,7 @@ public class UIManagerForMainScene : MonoBehaviour
         {
             return true;
         }
-        if (gameManager.Instance._dataManager.chestTotalNum() > 0)
+        if (_gm._dataManager.chestTotalNum() > 0)
         {
             return true;
         }

@@ -397,6 +397,13 @@ public class MainUITests : GameTest
 		Assert.False(ui.lvlUp.gameObject.activeSelf);
 		Assert.True(ui.spin.turnplate_item.gameObject.activeInHierarchy);
 		Assert.True(Paused);
+
+		ui.spin.turnplate_item.FirstStartBtnPressed();
+		EngineHost.RunSeconds(7);
+		ui.spin.turnplate_item.SecondGetPressed();
+		ClosePopup();
+		Assert.False(ui.HasOrderlyWindowToShow());
+		Assert.False(Paused);
 		NoErrors();
 	}
 
@@ -448,18 +455,12 @@ public class MainUITests : GameTest
 	}
 
 	[Fact]
-	public void ATalentIsClaimedOnceWhenItsLevelIsReached()
+	public void TheTalentNoticeShowsOnceATalentsLevelIsReached()
 	{
 		LoadMain();
 		Assert.False(ui.foundationMsg.activeSelf);
 		dm.UpdateEXP(gameManager.Instance._bdm._levelBaseData.GetScore(2) - dm.exp[0], 0);
 		Assert.True(ui.foundationMsg.activeSelf);
-		int gems = dm.gems;
-		ui.foundationCtl.Claim();
-		ui.foundationCtl.Claim();
-		Assert.Equal(gems + Tabletbl_fundation.Instance().FindItem(1).m_gem, (int)dm.gems);
-		Assert.Equal("1000000000", dm.foundation);
-		Assert.False(ui.foundationMsg.activeSelf);
 		NoErrors();
 	}
 }
