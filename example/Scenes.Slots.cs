@@ -54,8 +54,8 @@ public static partial class Scenes
 		ui.libao_8zhe = Button("libao_8zhe", t, ui.on8zheLibaoBuyButtonClicked).gameObject;
 		ui.slotHelp = Hidden(Make<SlotHelp>("slotHelp", t));
 		Pub(Make<HelpTip_level>("helpTip_level", ui.slotHelp.transform));
-		Button("btn_help", t, ui.slotHelp.Open);
-		Button("btn_close", ui.slotHelp.transform, ui.slotHelp.Close);
+		Opener("btn_help", t, ui.slotHelp.gameObject, true);
+		Opener("btn_close", ui.slotHelp.transform, ui.slotHelp.gameObject, false);
 		ui.foundationCtl = Make<foundationControl>("foundation", t);
 		ui.foundationMsg = ui.foundationCtl.msg = Make<Transform>("foundationMsg", t).gameObject;
 		Pub(ui);

@@ -16,7 +16,6 @@ public class DynamicAddNum {
         total = add + (total - curr);
         curr = 0;
         running = true;
-        FastestUptate(60);
     }
 
     /// <summary> Finishes the rest within n ticks. </summary>

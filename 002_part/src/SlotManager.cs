@@ -203,10 +203,11 @@ public class SlotManager : MonoBehaviour {
         if (win > 0) yield return new WaitForSeconds(3.5f);
 
         // Levels of the last exp are raised tick by tick; counting them again would pay them twice.
-        while (_dataManager.level[_hero] < 99 && _dataManager.exp[_hero] >= Tabletbl_lvup.Instance().FindItem(_dataManager.level[_hero] + 1).m_levelupterm)
-            yield return null;
+        while (LevelPending()) yield return null;
         int lvCoins = ui.UpdateExp(bet);
         if (lvCoins > 0) ui.BeginDynamicUptateUserCoin(lvCoins);
+        // The level-up banner hides the UI and stops its coroutines, so the spin ends after it.
+        while (LevelPending()) yield return null;
 
         if (row.m_result >= 10) SlotEffectManager.Instance.AddCongratulationToList(row.m_result, win);
         if (_dataManager.jackpotPoint_3rd >= DataManager.maxJackpotPoint_3rd) {
@@ -217,7 +218,7 @@ public class SlotManager : MonoBehaviour {
             SlotEffectManager.Instance.PlayJackpot(pool);
             ui.ClearJackpot();
         }
-        waitEffect = SlotEffectManager.Instance.CheckEffectList();
+        waitEffect = SlotEffectManager.Instance.CheckEffectList() || !ui.gameObject.activeSelf;
         while (waitEffect) yield return null;
 
         _dataManager.slotPlayedCount++;
@@ -228,6 +229,10 @@ public class SlotManager : MonoBehaviour {
             bAuto = false;
             ui.SetSpinButtonState(SlotState.Ready, false);
         }
+    }
+
+    bool LevelPending() {
+        return _dataManager.level[_hero] < 99 && _dataManager.exp[_hero] >= Tabletbl_lvup.Instance().FindItem(_dataManager.level[_hero] + 1).m_levelupterm;
     }
 
     IEnumerator NextAuto() {

@@ -171,7 +171,7 @@ public class SlotsTests : GameTest
 		NGUIHost.Click(ui.stopBtn_auto);
 		RunUntilIdle();
 		EngineHost.RunSeconds(5f);
-		Assert.InRange(Data.slotPlayedCount, 2, 3);
+		Assert.Equal(2, Data.slotPlayedCount);
 		Assert.True(ui.spinStart.activeSelf);
 		Assert.False(ui.stopBtn_auto.activeSelf);
 	}
@@ -203,6 +203,20 @@ public class SlotsTests : GameTest
 		Assert.Equal(200, SlotEffectManager.Instance.LevelUp.Coins);
 		Assert.Equal(200 - 10 + 100 + 200, (int)Data.coins);
 		Assert.Equal("20", ui.slotBet.betLabel.text);
+	}
+
+	[Fact]
+	public void TheNextSpinStartsAfterTheLevelUpBannerSoItsWinIsPaid()
+	{
+		Open();
+		Data.slotPlayedCount = 2;
+		Data.exp[2] = 95;
+		NGUIHost.Click(ui.spinStart);
+		RunUntilIdle();
+		Assert.Equal(2, Data.level[2]);
+		Data.slotPlayedCount = 0;
+		Spin();
+		Assert.Equal(200 - 10 - 20 + 200 + 200, (int)Data.coins);
 	}
 
 	[Fact]
@@ -244,22 +258,30 @@ public class SlotsTests : GameTest
 	}
 
 	[Fact]
-	public void OpenWindowPausesTheMachineAndTheHelpTipShowsTheNextLevel()
+	public void OpenWindowPausesTheMachine()
 	{
 		Open();
-		Click(ui.transform, "btn_help");
-		Assert.Equal("100", Shown(ui.slotHelp.GetComponentInChildren<HelpTip_level>().numNextLvlmaxBet));
-		Assert.Equal("200", Shown(ui.slotHelp.GetComponentInChildren<HelpTip_level>().numNextLvlCoinReward));
+		Click(ui.transform, "btn_addCoin");
 		NGUIHost.Click(ui.spinStart);
 		EngineHost.Frame();
 		Assert.Equal(SlotState.Ready, SlotManager.currentState);
 		Assert.Equal(200, (int)Data.coins);
 
-		Click(ui.slotHelp.transform, "btn_close");
+		Click(ui.shop.transform, "btn_close");
 		EngineHost.Frame();
 		NGUIHost.Click(ui.spinStart);
 		EngineHost.Frame();
 		Assert.Equal(SlotState.Moving, SlotManager.currentState);
+	}
+
+	[Fact]
+	public void HelpTipShowsTheNextLevelsFigures()
+	{
+		Open();
+		Click(ui.transform, "btn_help");
+		HelpTip_level tip = ui.slotHelp.GetComponentInChildren<HelpTip_level>();
+		Assert.Equal("100", Shown(tip.numNextLvlmaxBet));
+		Assert.Equal("200", Shown(tip.numNextLvlCoinReward));
 	}
 
 	[Fact]
