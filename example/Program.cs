@@ -63,7 +63,7 @@ public static class Program
 			if (dot < 0)
 				NGUIHost.Click(target);
 			else
-				CallPublic(target, w[1].Substring(dot + 1));
+				CallPublic(target, NotAReward(w[1].Substring(dot + 1)));
 			EngineHost.Frame();
 			return;
 		case "swipe":
@@ -72,7 +72,7 @@ public static class Program
 			EngineHost.Frame();
 			return;
 		case "event":
-			EngineHost.Send(Find(w[1]), w[2]);
+			EngineHost.Send(Find(w[1]), NotAReward(w[2]));
 			EngineHost.Frame();
 			return;
 		case "key":
@@ -112,6 +112,14 @@ public static class Program
 		if (go == null)
 			throw new ArgumentException("no object " + name);
 		return go;
+	}
+
+	/// <summary>A purchase's reward runs only from the plugin's paid answer (IAPManager), never from the script.</summary>
+	static string NotAReward(string method)
+	{
+		if (method.StartsWith("BuyIapSucceed") || method == "buy6yuanGem")
+			throw new ArgumentException(method + " is a purchase's reward");
+		return method;
 	}
 
 	/// <summary>A public method a scene would wire to the object's button (NGUI's onClick list).</summary>

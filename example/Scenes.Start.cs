@@ -16,7 +16,6 @@ public static partial class Scenes
 		sound.AddComponent<AudioSource>();
 		sound.AddComponent<SoundManager>();
 		SpawnPool sounds = Make<SpawnPool>("Sounds", sound.transform);
-		sounds.poolName = "Sounds";
 		// The one sound prefab SoundManager spawns (by the name "AudioModel"); its instances stay where spawned.
 		GameObject pooled = EngineHost.Asset(new GameObject("AudioModel"));
 		pooled.AddComponent<AudioSource>();

@@ -202,7 +202,7 @@ public class AndroidPlatformInterface : PlatformInterface
 
 	override public void setNotification()
 	{
-		_plugin.Call("setNotification");
+		_plugin.Call<int>("setNotification");
 	}
 
 	override public void PushMessage(string key, string msg)
@@ -214,7 +214,7 @@ public class AndroidPlatformInterface : PlatformInterface
 		return _plugin.Call<int>("isDiamondShow");
 	}
 
-	override public int isWxPaying()
+	public virtual int isWxPaying()
 	{
 		return _plugin.Call<int>("isWxPaying");
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// In-app purchases through the platform plugin. A purchase's callback runs only when the plugin
@@ -53,7 +52,7 @@ public class IAPManager
 		pi.pay((int)type, pi.getOrderID(), 0);
 	}
 
-	public void PayResult(bool paid, int iapType, string order)
+	public void PayResult(bool paid, int iapType)
 	{
 		Action a;
 		if (!callbackMap.TryGetValue((IapType)iapType, out a))
@@ -67,10 +66,7 @@ public class IAPManager
 			return;
 		}
 		BuriedPoint.CollectIAPPoint(iapType);
-		if (a != null)
-		{
-			a();
-		}
+		a();
 	}
 
 	public void CheckOrder()
@@ -78,7 +74,7 @@ public class IAPManager
 		PlatformInterface.getInstance().CheckOrder();
 	}
 
-	public void CheckOrderResult(bool paid, int iapType, string order)
+	public void CheckOrderResult(bool paid, int iapType)
 	{
 		if (paid && onCherkOrderResult != null)
 		{

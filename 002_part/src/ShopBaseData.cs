@@ -36,7 +36,7 @@ public class ShopBaseData
                         + ".dat", key);
 		foreach (string temp in t_info) {
 			string[] t = ReadDatFile.Instance.GetDateByLine (temp);
-			list.Add (new ShopUnit (int.Parse (t [(int)LevelBaseDataType.id]), int.Parse (t [(int)LevelBaseDataType.itemid]),
+			list.Add (new ShopUnit (int.Parse (t [(int)LevelBaseDataType.itemid]),
 			                        int.Parse (t [(int)LevelBaseDataType.num]), int.Parse (t [(int)LevelBaseDataType.price])));
 		}
 		return list;
@@ -44,14 +44,12 @@ public class ShopBaseData
 	
 	public class ShopUnit
 	{
-		public int id;
 		public int itemid;
 		public int num;
 		public int price;
 		
-		public ShopUnit (int id, int itemid, int num, int price)
+		public ShopUnit (int itemid, int num, int price)
 		{
-			this.id = id;
 			this.itemid = itemid;
 			this.num = num;
 			this.price = price;

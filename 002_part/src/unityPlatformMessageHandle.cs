@@ -17,12 +17,12 @@ public class unityPlatformMessageHandle : PlatformMessageHandle
 
 	public override void paynotify(bool b, int IapType, string PayId, int payType)
 	{
-		IAPManager.Instance.PayResult(b, IapType, PayId);
+		IAPManager.Instance.PayResult(b, IapType);
 	}
 
 	public override void checkNotify(bool b, int iapType, int payType, string order)
 	{
-		IAPManager.Instance.CheckOrderResult(b, iapType, order);
+		IAPManager.Instance.CheckOrderResult(b, iapType);
 	}
 
 	public override void ADNotify(bool arg0, string arg1)

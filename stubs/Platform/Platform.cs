@@ -115,7 +115,7 @@ namespace com.socogame.platform
 		public void buy360() { }
 		public void uploadChengjiu(int type, int index) { }
 		public int getFunctionCode(int id, string[] param) { return 0; }
-		public void setNotification() { }
+		public int setNotification() { return 0; }
 		public int isDiamondShow() { return -1; }
 		public int isWxPaying() { return 0; }
 		public void ILike() { }

@@ -99,6 +99,7 @@ public class PlatformTests : GameTest
 		EngineHost.Frames(3);
 		Assert.Contains("pay 12", Platform.Requests);
 		Assert.Equal(gems, (int)Data.gems);
+		Assert.Equal("购买失败", Tooltip.Instance.content.text);
 	}
 
 	[Fact]
@@ -137,6 +138,19 @@ public class PlatformTests : GameTest
 		Assert.Equal(0, Data.heroSkill[0]);
 		EngineHost.Frames(2);
 		Assert.Equal(Data.HeroSkillValueMax[0], Data.heroSkill[0]);
+	}
+
+	[Fact]
+	public void Fifteen_seconds_without_a_touch_ask_the_plugin_for_an_ad()
+	{
+		LoadMain();
+		// The intro camera ends first; then each touch or window change restarts the countdown.
+		EngineHost.RunSeconds(5f);
+		logicManager.Instance.CancelAvertiseDelay();
+		EngineHost.RunSeconds(14.9f);
+		Assert.DoesNotContain("advertise", Platform.Requests);
+		EngineHost.RunSeconds(0.2f);
+		Assert.Contains("advertise", Platform.Requests);
 	}
 
 	[Fact]
@@ -181,7 +195,7 @@ public class PlatformTests : GameTest
 	[Theory]
 	[InlineData("NEW00001", 0)]
 	[InlineData("USED0001", 3)]
-	[InlineData("NOSUCHCODE", 1)]
+	[InlineData("BAD00001", 1)]
 	public void Prize_code_is_shown_new_used_or_invalid_by_its_server_state(string code, int state)
 	{
 		ExchangeCodeItem item = null;

@@ -5,24 +5,16 @@ using UnityEngine;
 namespace PathologicalGames
 {
 	/// <summary>
-	/// A named pool of reusable instances, listed in PoolManager.Pools while it exists. Each prefab it
-	/// serves has a PrefabPool in _perPrefabPoolOptions, set in the scene or added by the game.
+	/// A pool of reusable instances, listed in PoolManager.Pools under its GameObject's name while it
+	/// exists. Each prefab it serves has a PrefabPool in _perPrefabPoolOptions, set in the scene or
+	/// added by the game.
 	/// </summary>
 	public class SpawnPool : MonoBehaviour
 	{
-		/// <summary>
-		/// The name in PoolManager.Pools; the GameObject's name when left empty.
-		/// </summary>
-		public string poolName = "";
-
 		public List<PrefabPool> _perPrefabPoolOptions = new List<PrefabPool>();
 
 		private void Awake()
 		{
-			if (this.poolName == "")
-			{
-				this.poolName = this.name;
-			}
 			PoolManager.Pools.Add(this);
 		}
 

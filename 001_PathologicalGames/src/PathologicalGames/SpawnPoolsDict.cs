@@ -4,7 +4,7 @@ using UnityEngine;
 namespace PathologicalGames
 {
 	/// <summary>
-	/// The SpawnPools by poolName. A pool adds itself in Awake and removes itself in OnDestroy, so a
+	/// The SpawnPools by name. A pool adds itself in Awake and removes itself in OnDestroy, so a
 	/// reloaded scene can register the same name again.
 	/// </summary>
 	public class SpawnPoolsDict
@@ -21,15 +21,15 @@ namespace PathologicalGames
 
 		internal void Add(SpawnPool spawnPool)
 		{
-			this._pools[spawnPool.poolName] = spawnPool;
+			this._pools[spawnPool.name] = spawnPool;
 		}
 
 		internal void Remove(SpawnPool spawnPool)
 		{
 			SpawnPool registered;
-			if (this._pools.TryGetValue(spawnPool.poolName, out registered) && registered == spawnPool)
+			if (this._pools.TryGetValue(spawnPool.name, out registered) && registered == spawnPool)
 			{
-				this._pools.Remove(spawnPool.poolName);
+				this._pools.Remove(spawnPool.name);
 			}
 		}
 	}
