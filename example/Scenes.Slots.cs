@@ -75,11 +75,6 @@ public static partial class Scenes
 		Pub(sem.LevelUp);
 	}
 
-	/// <summary>No prefab of the slots scene is loaded through Resources.</summary>
-	public static void RegisterSlotsPrefabs()
-	{
-	}
-
 	/// <summary>Pumpkin effects carry EffPumpkin with a child per colour, symbol animations a SlotAnim child, the fly an "icon".</summary>
 	static GameObject EffectPrefab(string name)
 	{

@@ -35,7 +35,6 @@ public static partial class Scenes
 		EngineHost.RegisterPrefab("Prefab/RewardMulti", reward.gameObject);
 
 		RegisterMainPrefabs();
-		RegisterSlotsPrefabs();
 	}
 
 	/// <summary>The reward popup prefab, for each scene's rewardMultiPrefab.</summary>

@@ -117,7 +117,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Data.Remove(key)) Write(); }
-		public static void Save() { }
 	}
 
 	// Registered paths (EngineHost.RegisterPrefab) answer their object; other "Prefab/..." paths answer null;

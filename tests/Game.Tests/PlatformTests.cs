@@ -56,7 +56,6 @@ public class PlatformTests : GameTest
 		BuriedPoint.CollectWatchVideoPoint(2);
 		Assert.Equal(new[] { "uniqueVideoPlayer", "watchVideo:3,技能CD时", "watchVideo:3,技能CD时" }, Platform.Collected);
 
-		PlayerPrefs.Save();
 		EngineHost.Reset(dataPath);
 		BuriedPoint.CollectUniqueVideoPlayerPoint();
 		Assert.Empty(Platform.Collected);
