@@ -23,6 +23,8 @@ public static partial class Scenes
 		ui._heroSkillMask = new UISprite[] { Make<UISprite>("mask", ui._heroSkillButton[0].transform), Make<UISprite>("mask", ui._heroSkillButton[1].transform) };
 		ui.lBarArrow = Make<Transform>("arrow", Bar("leftBar", hud));
 		ui.rBarArrow = Make<Transform>("arrow", Bar("rightBar", hud));
+		ui.lBarArrow.parent.GetComponent<TweenPosition>().onFinished = ui.EndLeftBarMove;
+		ui.rBarArrow.parent.GetComponent<TweenPosition>().onFinished = ui.EndRightBarMove;
 		Transform suitBtn = Make<Transform>("btn_suit", hud);
 		Make<TweenPosition>("item0", Make<Transform>("items", suitBtn));
 		ui.numSuitCollection = Make<Transform>("num", Make<Transform>("badge", suitBtn));

@@ -48,6 +48,23 @@ public class MainUITests : GameTest
 	}
 
 	[Fact]
+	public void TheMenuBarsHideOnALaunchAndTheLeftBarShowsAgain()
+	{
+		LoadMain();
+		Transform leftBar = ui.lBarArrow.parent;
+		EasyTouch.HostTouchDown(Vector2.zero);
+		EngineHost.Frame();
+		EasyTouch.HostTouchUp(Vector2.zero);
+		EngineHost.RunSeconds(2f);
+		Assert.Equal(-300f, leftBar.localPosition.x);
+
+		ui.ShowLeftBar();
+		EngineHost.RunSeconds(2f);
+		Assert.Equal(0f, leftBar.localPosition.x);
+		NoErrors();
+	}
+
+	[Fact]
 	public void ShopOpensOnItsPagesAndBuysWithGems()
 	{
 		LoadMain();
