@@ -16,6 +16,19 @@ public abstract class GameTest : IDisposable
 		EngineHost.Reset(dataPath);
 	}
 
+	/// <summary>The number CommonMethods.DspNumNGUI shows under root: the last character of each shown digit sprite.</summary>
+	protected static string Shown(Transform root)
+	{
+		string s = "";
+		foreach (Transform t in root)
+			if (t.gameObject.activeSelf)
+			{
+				string n = t.GetComponent<UISprite>().spriteName;
+				s += n[n.Length - 1];
+			}
+		return s;
+	}
+
 	public void Dispose()
 	{
 		EngineHost.Reset(dataPath);

@@ -26,18 +26,6 @@ public class SlotsTests : GameTest
 		sm = SlotManager.Instance;
 	}
 
-	static string Shown(Transform root)
-	{
-		string s = "";
-		foreach (Transform t in root)
-			if (t.gameObject.activeSelf)
-			{
-				string n = t.GetComponent<UISprite>().spriteName;
-				s += n[n.Length - 1];
-			}
-		return s;
-	}
-
 	static void Click(Transform parent, string name)
 	{
 		NGUIHost.Click(parent.Find(name).gameObject);

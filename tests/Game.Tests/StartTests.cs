@@ -20,19 +20,6 @@ public class StartTests : GameTest
 		return ui;
 	}
 
-	/// <summary>The number DspNumNGUI shows under root: the last character of each shown digit sprite.</summary>
-	static string Shown(Transform root)
-	{
-		string s = "";
-		foreach (Transform t in root)
-			if (t.gameObject.activeSelf)
-			{
-				string n = t.GetComponent<UISprite>().spriteName;
-				s += n[n.Length - 1];
-			}
-		return s;
-	}
-
 	static List<T> All<T>() where T : Component
 	{
 		List<T> list = new List<T>();
