@@ -243,12 +243,12 @@ public class logicManager : MonoBehaviour {
 	/// 奖励钻石
 	/// </summary>
 	public void Gift4FirstNoCoin(){
-		// Only hero 0 is marked as gifted here; hero 1 just gets the hint.
 		if (gameManager.Instance._hero == 0) {
 			_gm._gemManager.GiftGems ();
 			_gm._dataManager.gift4FstNoCoin [_gm._hero] = 1;
 		} else {
 			GetHintManager.Instance.ShowHint_300Coins ();
+			AddUserCoins4FstNoCoin ();
 		}
 	}
 

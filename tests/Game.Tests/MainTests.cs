@@ -394,7 +394,7 @@ public class MainTests : GameTest
 	}
 
 	[Fact]
-	public void Hero1LaunchesForFiveCoinsAndGetsItsOwnNoCoinTip()
+	public void Hero1LaunchesForFiveCoinsAndGetsItsOwnNoCoinGift()
 	{
 		Main(1);
 		Dm.coins = 5;
@@ -404,6 +404,9 @@ public class MainTests : GameTest
 		Touch();
 		Assert.Equal(4, (int)Dm.coins);
 		Assert.Equal(Words.Gift4FstNoCoinInStage2, Tooltip.Instance.content.text);
+		NGUIHost.Click(Tooltip.Instance.button);
+		Assert.Equal(304, (int)Dm.coins);
+		Assert.Equal(1, Dm.gift4FstNoCoin[1]);
 		NoErrors();
 	}
 
