@@ -424,6 +424,7 @@ public class DataManager
         curChooseHero = (HeroType)getUsingHero();
 
         gotoSceneName = initGotoSceneName;
+        calcPoolCoins = getCalcPoolCoins();
 
         for (int i = 0; i < heroNum; i++)
         {

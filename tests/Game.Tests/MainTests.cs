@@ -140,6 +140,24 @@ public class MainTests : GameTest
 	}
 
 	[Fact]
+	public void ThePoolsProgressFromSideCoinsIsKeptAcrossARestart()
+	{
+		Main(0);
+		int pool = Dm.poolCoins[0];
+		for (int i = 0; i < 5; i++)
+			Enter("sideAreaL", Spawn(1));
+		Assert.Equal(pool, (int)Dm.poolCoins[0]);
+		EngineHost.SendMessageToAll("OnApplicationQuit");
+
+		EngineHost.Reset(dataPath);
+		Main(0);
+		for (int i = 0; i < 5; i++)
+			Enter("sideAreaL", Spawn(1));
+		Assert.Equal(pool + 1, (int)Dm.poolCoins[0]);
+		NoErrors();
+	}
+
+	[Fact]
 	public void AnItemLostAtTheBackIsRemovedUnpaid()
 	{
 		Main(0);
