@@ -35,6 +35,7 @@ public class GemManager : MonoBehaviour {
 		int type = (int)item.coinSpVaule - gemItemOffset;
 		gems [type - 1].count++;
 		gameManager.Instance.addGem (type);
+		gameManager.Instance._dataManager.updateDailyGemNum (1);
 		EffectManager.Instance.PlayEffect (EffectManager.EffectType.EFF_gemstone, item.transform.position, 2f);
 		foreach (Gem g in gems) {
 			if (g.count == 0) {

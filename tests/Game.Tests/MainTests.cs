@@ -260,10 +260,15 @@ public class MainTests : GameTest
 	[Fact]
 	public void SevenGemsMixIntoTheGemJackpot()
 	{
+		// Today's missions are none of the gem mission, whose reward would also drop coins.
+		PlayerPrefs.SetString("DATE", System.DateTime.Now.Day.ToString());
+		PlayerPrefs.SetString("dailyMissionIDs", "1|7|5");
 		Main(0);
+		int daily = Dm.dailyGetGems;
 		for (int id = 32; id <= 37; id++)
 			Enter("mainArea", Spawn(id));
 		Assert.Equal("1111110", Dm.gemData0);
+		Assert.Equal(daily + 6, Dm.dailyGetGems);
 		Enter("mainArea", Spawn(38));
 		Assert.Equal("0000000", Dm.gemData0);
 		Assert.All(gameManager.Instance._gemManager.gems, g => Assert.Equal(0, g.count));
