@@ -9,7 +9,8 @@ using UnityEngine;
 /// The start: plays the host's part of Unity. Loads the "start" scene, then runs one host event a line,
 /// from the script file given as argument or from standard input:
 ///   frames N | seconds S | touch X,Y | click OBJECT | click OBJECT.Method | ITEM enters AREA | ITEM hits MONSTER
-///   swipe PAGE (the scroll view centers on it) | event OBJECT Method (an animation event) | key Escape | pause | resume | quit
+///   swipe PAGE (the scroll view centers on it) | press OBJECT | release OBJECT | event OBJECT Method (an animation event)
+///   | key Escape | pause | resume | quit
 /// (OBJECT: a name, or a path NAME/child/child), and prints what the game shows: its log, the labels, sprites
 /// and numbers that change, windows that open and close, scene loads, and on quit the saved values.
 /// </summary>
@@ -71,6 +72,11 @@ public static class Program
 			page.parent.GetComponent<UICenterOnChild>().CenterOn(page);
 			EngineHost.Frame();
 			return;
+		case "press":
+		case "release":
+			NGUIHost.Press(Find(w[1]), w[0] == "press");
+			EngineHost.Frame();
+			return;
 		case "event":
 			EngineHost.Send(Find(w[1]), NotAReward(w[2]));
 			EngineHost.Frame();
@@ -102,16 +108,22 @@ public static class Program
 		EngineHost.Frame();
 	}
 
-	/// <summary>A live object by name, or by a path "parent/child" below a named object.</summary>
+	/// <summary>An object active in the hierarchy, by name or by a path "parent/child" below a named object:
+	/// Unity sends triggers and clicks only to active objects.</summary>
 	static GameObject Find(string name)
 	{
 		string[] path = name.Split(new[] { '/' }, 2);
-		GameObject go = EngineHost.FindObject(path[0] + "(Clone)") ?? EngineHost.FindObject(path[0]);
+		GameObject go = Active(path[0] + "(Clone)") ?? Active(path[0]);
 		if (go != null && path.Length > 1)
 			go = go.transform.Find(path[1]) != null ? go.transform.Find(path[1]).gameObject : null;
-		if (go == null)
+		if (go == null || !go.activeInHierarchy)
 			throw new ArgumentException("no object " + name);
 		return go;
+	}
+
+	static GameObject Active(string name)
+	{
+		return EngineHost.AllObjects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 	}
 
 	/// <summary>A purchase's reward runs only from the plugin's paid answer (IAPManager), never from the script.</summary>

@@ -36,8 +36,7 @@ public static partial class Scenes
 		ui.gemNumIcon = Icon("gemIcon", hud, "gem");
 		ui.foundationCtl = Make<foundationControl>("foundation", t);
 		ui.foundationMsg = ui.foundationCtl.msg = Make<Transform>("foundationMsg", hud).gameObject;
-		ui.libao_CW = Hidden(Make<TweenScale>("libao_CW", t)).gameObject;
-		ui.libao_CW.AddComponent<DisableEvent>();
+		ui.libao_CW = Pack("libao_CW", t, ui.onCWLibaoBuyButtonClicked);
 		ui.libao_key = Hidden(Make<TweenScale>("libao_key", t)).gameObject;
 
 		ui.spin = Make<TurnplateManager>("spin", t);
@@ -149,6 +148,8 @@ public static partial class Scenes
 		{
 			CollectionMonster m = cmm.monsterList[i] = Make<CollectionMonster>("btn_charact" + (i + 1), cmm.suitGrid.transform);
 			m.type = (MonsterType)(i < 11 ? 1001 + i : 1090 + i);
+			// 650 apart, so that CollectionMonsterManager's jump for hero 1 (-7150) lands on its first monster.
+			m.transform.localPosition = new Vector3(650f * i, 0f, 0f);
 			Pub(m);
 		}
 		Pub(cmm, 11);

@@ -105,6 +105,10 @@ public static partial class Scenes
 				cash.shoppingPrizes[i - cash.chongzhiPrizes.Length] = p;
 		}
 		cash.exchangeCode = Make<ExchangeCode>("exchangeCode", cash.transform);
+		ExchangeCodeItem row = Hidden(Make<ExchangeCodeItem>("codeRow", cash.exchangeCode.transform));
+		row.copyButton = Button("copyButton", row.transform, row.OnCopyButtonClicked).gameObject;
+		Pub(row);
+		cash.exchangeCode.singleTemp = row.gameObject;
 		Pub(cash.exchangeCode);
 		cash.exchangeCode.chongZhiCardGrid = new Transform[DataManager.chongzhiCardNum];
 		cash.exchangeCode.shoppingCardGrid = new Transform[DataManager.shoppingCardNum];

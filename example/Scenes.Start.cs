@@ -61,8 +61,9 @@ public static partial class Scenes
 		// The stage pages: a scroll view whose centered child's name ends in the page number.
 		Transform view = Make<UIScrollView>("stageView", root).transform;
 		ui.ghh = Make<UICenterOnChild>("ghh", view).gameObject;
+		// Placed where UIManagerForStartScene.stageOffset moves the view: stage 2 to the right, the slots stage to the left.
 		for (int i = 1; i <= 3; i++)
-			Make<Transform>("stage" + i, ui.ghh.transform);
+			Make<Transform>("stage" + i, ui.ghh.transform).localPosition = new Vector3(new[] { 0f, 650f, -650f }[i - 1], 0f, 0f);
 
 		// Page indicators: page[i] is the highlight inside dot i; dot 3 hides with the slots stage.
 		Transform dots = Make<Transform>("pageDots", root);

@@ -83,7 +83,8 @@ public class UIScrollView : MonoBehaviour
 	}
 }
 
-/// <summary>CenterOn is what a finished drag does: it names the centered child and raises onCenter.</summary>
+/// <summary>CenterOn is what a finished drag does: it names the centered child and raises onCenter. On Start it centers
+/// on the child nearest the view (where the scroll view's parent is), when it sits in a scroll view.</summary>
 public class UICenterOnChild : MonoBehaviour
 {
 	public delegate void OnCenterCallback(GameObject centeredObject);
@@ -91,6 +92,19 @@ public class UICenterOnChild : MonoBehaviour
 	public OnCenterCallback onCenter;
 
 	public GameObject centeredObject { get; private set; }
+
+	void Start()
+	{
+		Transform view = transform.parent;
+		if (view == null || view.GetComponent<UIScrollView>() == null || transform.childCount == 0)
+			return;
+		Vector3 centre = view.parent != null ? view.parent.position : Vector3.zero;
+		Transform nearest = transform.GetChild(0);
+		for (int i = 1; i < transform.childCount; i++)
+			if (Math.Abs(transform.GetChild(i).position.x - centre.x) < Math.Abs(nearest.position.x - centre.x))
+				nearest = transform.GetChild(i);
+		CenterOn(nearest);
+	}
 
 	public void CenterOn(Transform target)
 	{

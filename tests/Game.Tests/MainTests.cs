@@ -99,7 +99,7 @@ public class MainTests : GameTest
 		Touch();
 		GameObject pack = UIManagerForMainScene.Instance.libao_CW;
 		Assert.True(pack.activeSelf);
-		pack.SetActive(false);
+		NGUIHost.Click(pack.transform.Find("btn_close").gameObject);
 		Assert.Equal(Words.NotEnoughCoin, Tooltip.Instance.content.text);
 		NoErrors();
 	}

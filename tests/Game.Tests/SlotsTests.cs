@@ -246,6 +246,30 @@ public class SlotsTests : GameTest
 	}
 
 	[Fact]
+	public void SavedPrizeCodesShowTheirServerStatesAndTheNewCodesBadge()
+	{
+		string[] codes = { "NEW00001", "USED0001", "BAD00001", "ERR00001", "ERR00002" };
+		int[] states = { 0, 3, 1, 2, 4 };
+		for (int i = 0; i < 5; i++)
+			PlayerPrefs.SetString(i < 3 ? "chongzhiCardCodes" + i : "shoppingCardCodes" + (i - 3), codes[i]);
+		Open();
+		EngineHost.Frames(2);
+		Transform[] grids = ui.cashprize.exchangeCode.chongZhiCardGrid.Concat(ui.cashprize.exchangeCode.shoppingCardGrid).ToArray();
+		for (int i = 0; i < 5; i++)
+		{
+			ExchangeCodeItem row = grids[i].GetComponentInChildren<ExchangeCodeItem>(true);
+			Assert.Equal(codes[i], row.label.text);
+			Assert.Equal(states[i], row.CodeState);
+			Assert.Equal(states[i] == 0, row.newGet.activeSelf && row.copyButton.activeSelf);
+			Assert.Equal(states[i] == 3, row.used.activeSelf);
+			Assert.Equal(states[i] % 3 != 0, row.invalid.activeSelf);
+		}
+		Assert.True(ui.cashprize.chongzhiPrizes[0].numMixedCount.parent.gameObject.activeSelf);
+		Assert.False(ui.cashprize.chongzhiPrizes[1].numMixedCount.parent.gameObject.activeSelf);
+		Assert.True(ui.newCodeFalg.activeSelf);
+	}
+
+	[Fact]
 	public void OpenWindowPausesTheMachine()
 	{
 		Open();

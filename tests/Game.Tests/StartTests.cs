@@ -74,6 +74,14 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void TheCentredPageIsDescribedAtBoot()
+	{
+		LoadStart();
+		Assert.Equal("stage1", ui.ghh.GetComponent<UICenterOnChild>().centeredObject.name);
+		Assert.Equal(Words.stageDes[0], ui.des.text);
+	}
+
+	[Fact]
 	public void SwipingChangesPageDescriptionAndWhetherStartIsLive()
 	{
 		LoadStart();
