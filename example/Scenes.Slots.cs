@@ -56,6 +56,7 @@ public static partial class Scenes
 		Pub(Make<HelpTip_level>("helpTip_level", ui.slotHelp.transform));
 		Opener("btn_help", t, ui.slotHelp.gameObject, true);
 		Opener("btn_close", ui.slotHelp.transform, ui.slotHelp.gameObject, false);
+		Button("btn_main", t, sm.SwitchScene);
 		ui.foundationCtl = Make<foundationControl>("foundation", t);
 		ui.foundationMsg = ui.foundationCtl.msg = Make<Transform>("foundationMsg", t).gameObject;
 		Pub(ui);

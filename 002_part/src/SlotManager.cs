@@ -59,6 +59,14 @@ public class SlotManager : MonoBehaviour {
         if (isPause) SaveDataManager.Instance.Save((HeroType)_hero);
     }
 
+    /// <summary> btn_main: back to the start scene, as gameManager.SwitchScene does for heroes 0 and 1. </summary>
+    public void SwitchScene() {
+        SaveDataManager.Instance.Save((HeroType)_hero);
+        _dataManager.setGotoSceneName(sceneType.start.ToString());
+        _dataManager.LastSceneIndex = _hero;
+        Application.LoadLevel("loading");
+    }
+
     public void Pause() {
         paused = true;
         UIManager.Instance.Pause();

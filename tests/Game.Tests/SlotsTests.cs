@@ -296,6 +296,21 @@ public class SlotsTests : GameTest
 	}
 
 	[Fact]
+	public void MainButtonSavesHero2AndReturnsToTheStartSceneAtTheSlotsPage()
+	{
+		Open();
+		Spin();
+		Click(ui.transform, "btn_main");
+		EngineHost.Frames(4);
+		UIManagerForStartScene start = UIManagerForStartScene.Instance;
+		Assert.Equal("290", Shown(start.userCoins));
+		Assert.Equal("1", Shown(start.numLv_hero2));
+		Assert.Equal(2, Data.LastSceneIndex);
+		Assert.Equal(10, PlayerPrefs.GetInt("EXP2", 0));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
 	public void WithoutACheatRowTheResultIsDrawnFromTheTableAndPaid()
 	{
 		Open();
