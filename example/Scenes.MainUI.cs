@@ -35,7 +35,7 @@ public static partial class Scenes
 		ui.coinNumIcon = Icon("coinIcon", hud, "coin");
 		ui.gemNumIcon = Icon("gemIcon", hud, "gem");
 		ui.foundationCtl = Make<foundationControl>("foundation", t);
-		ui.foundationMsg = ui.foundationCtl.msg = Make<Transform>("foundationMsg", hud).gameObject;
+		ui.foundationMsg = ui.foundationCtl.msg = Button("foundationMsg", hud, ui.foundationCtl.claimFoundation).gameObject;
 		ui.libao_CW = Hidden(Make<TweenScale>("libao_CW", t)).gameObject;
 		ui.libao_CW.AddComponent<DisableEvent>();
 		ui.libao_key = Hidden(Make<TweenScale>("libao_key", t)).gameObject;

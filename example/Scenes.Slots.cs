@@ -58,7 +58,7 @@ public static partial class Scenes
 		Opener("btn_close", ui.slotHelp.transform, ui.slotHelp.gameObject, false);
 		Button("btn_main", t, sm.SwitchScene);
 		ui.foundationCtl = Make<foundationControl>("foundation", t);
-		ui.foundationMsg = ui.foundationCtl.msg = Make<Transform>("foundationMsg", t).gameObject;
+		ui.foundationMsg = ui.foundationCtl.msg = Button("foundationMsg", t, ui.foundationCtl.claimFoundation).gameObject;
 		Pub(ui);
 
 		SlotEffectManager sem = Make<SlotEffectManager>("SlotEffectManager", root);

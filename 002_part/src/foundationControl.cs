@@ -25,4 +25,23 @@ public class foundationControl : MonoBehaviour {
 		}
 		msg.SetActive(claimable);
 	}
+
+	/// <summary>
+	/// msg's button: claims the first unlocked talent not yet claimed and credits its gems.
+	/// </summary>
+	public void claimFoundation(){
+		DataManager dm = SaveDataManager.Instance._dataManager;
+		int level = dm.level[gameManager.Instance != null ? gameManager.Instance._hero : 2];
+		for(int i = 0; i < dm.foundation.Length; i++){
+			TableItemtbl_fundation row = Tabletbl_fundation.Instance().FindItem(i + 1);
+			if(dm.foundation[i] == '0' && level >= row.m_level){
+				dm.foundation = dm.foundation.Substring(0, i) + "1" + dm.foundation.Substring(i + 1);
+				dm.UpdateGemsNum(row.m_gem);
+				if(UpdateUIGem != null)
+					UpdateUIGem(true);
+				break;
+			}
+		}
+		updateFoundationMsg();
+	}
 }

@@ -311,6 +311,22 @@ public class SlotsTests : GameTest
 	}
 
 	[Fact]
+	public void TheTalentNoticeClaimsTheFirstUnlockedTalentsGemsOnce()
+	{
+		Open();
+		Data.exp[2] = 95;
+		Spin();
+		Assert.True(ui.foundationMsg.activeSelf);
+		NGUIHost.Click(ui.foundationMsg);
+		Assert.Equal("55", Shown(ui.gems));
+		Assert.False(ui.foundationMsg.activeSelf);
+		ui.foundationCtl.claimFoundation();
+		Assert.Equal(55, (int)Data.gems);
+		EngineHost.SendMessageToAll("OnApplicationQuit");
+		Assert.Equal("1000000000", PlayerPrefs.GetString("foundation", ""));
+	}
+
+	[Fact]
 	public void WithoutACheatRowTheResultIsDrawnFromTheTableAndPaid()
 	{
 		Open();
