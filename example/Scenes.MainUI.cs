@@ -35,7 +35,7 @@ public static partial class Scenes
 		ui.coinNumIcon = Icon("coinIcon", hud, "coin");
 		ui.gemNumIcon = Icon("gemIcon", hud, "gem");
 		ui.foundationCtl = Make<foundationControl>("foundation", t);
-		ui.foundationMsg = ui.foundationCtl.msg = Make<Transform>("foundationMsg", hud).gameObject;
+		ui.foundationMsg = ui.foundationCtl.msg = Button("foundationMsg", hud, ui.foundationCtl.claimFoundation).gameObject;
 		ui.libao_CW = Pack("libao_CW", t, ui.onCWLibaoBuyButtonClicked);
 		ui.libao_key = Hidden(Make<TweenScale>("libao_key", t)).gameObject;
 

@@ -320,6 +320,37 @@ public class SlotsTests : GameTest
 	}
 
 	[Fact]
+	public void MainButtonSavesHero2AndReturnsToTheStartSceneAtTheSlotsPage()
+	{
+		Open();
+		Spin();
+		Click(ui.transform, "btn_main");
+		EngineHost.Frames(4);
+		UIManagerForStartScene start = UIManagerForStartScene.Instance;
+		Assert.Equal("290", Shown(start.userCoins));
+		Assert.Equal("1", Shown(start.numLv_hero2));
+		Assert.Equal(Words.stageDes[2], start.des.text);
+		Assert.Equal(10, PlayerPrefs.GetInt("EXP2", 0));
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void TheTalentNoticeClaimsTheFirstUnlockedTalentsGemsOnce()
+	{
+		Open();
+		Data.exp[2] = 95;
+		Spin();
+		Assert.True(ui.foundationMsg.activeSelf);
+		NGUIHost.Click(ui.foundationMsg);
+		Assert.Equal("55", Shown(ui.gems));
+		Assert.False(ui.foundationMsg.activeSelf);
+		ui.foundationCtl.claimFoundation();
+		Assert.Equal(55, (int)Data.gems);
+		EngineHost.SendMessageToAll("OnApplicationQuit");
+		Assert.Equal("1000000000", PlayerPrefs.GetString("foundation", ""));
+	}
+
+	[Fact]
 	public void WithoutACheatRowTheResultIsDrawnFromTheTableAndPaid()
 	{
 		Open();
