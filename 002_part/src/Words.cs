@@ -25,7 +25,7 @@ public static class Words
 	public static string activityServClosed = "活动暂未开放，敬请期待";
 	public static string contentCopied = "已复制到剪贴板";
 	public static string Gift4FstNoCoinInStage1 = "金币用完了？送你一份礼物，继续加油！";
-	public static string Gift4FstNoCoinInStage2 = "金币用完了？去番茄关卡赚点金币吧！";
+	public static string Gift4FstNoCoinInStage2 = "金币用完了？送你300金币，继续加油！";
 	public static string gotostage2 = "金币已达到500，是否前往洋葱关卡？";
 	public static string NotEnoughCoin = "金币不足，去商店看看吧";
 	public static string NotEnoughPower = "能量不足，无法使用技能";

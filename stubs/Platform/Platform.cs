@@ -1,6 +1,7 @@
 // Stands in for the Android platform plugin com.socogame.platform.Platform (payments, ads, analytics,
-// channel queries), reached through AndroidJavaClass/AndroidJavaObject by method name. Its answers go
-// to PlatformMessageHandle.handle as JSON on a later frame, as the plugin's would.
+// channel queries), reached through AndroidJavaClass/AndroidJavaObject by method name: only the calls the
+// game makes, each logged. Its answers go to PlatformMessageHandle.handle as JSON on a later frame, as the
+// plugin's would.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -33,6 +34,12 @@ namespace com.socogame.platform
 				if (p[1] == order) p[2] = "true";
 		}
 
+		// Each call the game makes is one line of the log, with its arguments.
+		static void Log(string name, params object[] args)
+		{
+			Debug.Log("Platform." + name + "(" + string.Join(", ", args) + ")");
+		}
+
 		static void Answer(params string[] fields)
 		{
 			Later.Run(() => Send(fields));
@@ -51,6 +58,7 @@ namespace com.socogame.platform
 
 		public void pay(int id, string order, int promotion)
 		{
+			Log("pay", id, order, promotion);
 			Requests.Add("pay " + id);
 			LastOrder = order;
 			string[] p = { id.ToString(), order, "false" };
@@ -63,62 +71,34 @@ namespace com.socogame.platform
 			});
 		}
 
-		public void payOnce(int id, string order, int promotion) { pay(id, order, promotion); }
-
 		// No paid order waits for delivery, so nothing is reported.
-		public void CheckOrder() { Requests.Add("CheckOrder"); }
+		public void CheckOrder() { Log("CheckOrder"); Requests.Add("CheckOrder"); }
 
 		public void collectUserData(string eventName, string[] args)
 		{
+			Log("collectUserData", eventName, "[" + string.Join(", ", args ?? new string[0]) + "]");
 			Collected.Add(args == null || args.Length == 0 ? eventName : eventName + ":" + string.Join(",", args));
 		}
 
-		public void advertise(int id) { Requests.Add("advertise"); }
+		public void advertise(int id) { Log("advertise", id); Requests.Add("advertise"); }
 
 		public void advertisement(int type)
 		{
+			Log("advertisement", type);
 			Requests.Add("advertisement " + type);
 			Answer("action", "advertisement", "methodName", "inputADNotify", "arg0", "true", "arg1", type.ToString());
 		}
 
-		public bool isChannelExit() { return true; }
+		public bool isChannelExit() { Log("isChannelExit"); return true; }
 
 		public void channelExit()
 		{
+			Log("channelExit");
 			Requests.Add("channelExit");
 			Answer("action", "channelExit", "methodName", "channelExitNotify", "arg0", "true", "arg1", "true");
 		}
 
-		public long getServerTime() { return DateTimeOffset.Now.ToUnixTimeMilliseconds(); }
-		public string print(string str) { return str; }
-		public bool isPriceEnable(string price) { return true; }
-		public bool isRewardEnable() { return false; }
-		public void inputRewardKey() { }
-		public int isAndgameSound() { return -1; }
-		public bool isMoreGame() { return false; }
-		public void clickMoreGame() { }
-		public int channelId() { return 49; }
-		public bool useWavRepaceOgg() { return false; }
-		public bool useExitButton() { return true; }
-		public bool isRankEnable() { return false; }
-		public void updateRank(int id, int score) { }
-		public void showRank() { }
-		public void share(string msg, string imgURL) { }
-		public bool isShareEnable() { return false; }
-		public void login() { }
-		public void gameexit() { }
-		public void activeTalkingDataAppcpa() { }
-		public void kaiwangye(string url) { }
-		public bool isKaiwangyeEnable() { return false; }
-		public int[][] getPrizeList(string index) { return new int[0][]; }
-		public void kaipinglun() { }
-		public void buy360() { }
-		public void uploadChengjiu(int type, int index) { }
-		public int getFunctionCode(int id, string[] param) { return 0; }
-		public int setNotification() { return 0; }
-		public int isDiamondShow() { return -1; }
-		public int isWxPaying() { return 0; }
-		public void ILike() { }
-		public void OfferWall() { }
+		public bool isMoreGame() { Log("isMoreGame"); return false; }
+		public void clickMoreGame() { Log("clickMoreGame"); }
 	}
 }

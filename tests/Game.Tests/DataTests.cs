@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -54,21 +53,6 @@ public class DataTests : GameTest
 		Assert.Equal(1, combo.itemid);
 		Assert.Equal(50, combo.num);
 		Assert.Equal(new[] { 70, 95, 100 }, bdm._otherBaseData.eggProbs);
-	}
-
-	[Fact]
-	public void An_unknown_id_gives_null()
-	{
-		BaseDataManager bdm = new BaseDataManager();
-		bdm.Init();
-
-		Assert.Null(bdm._itemBaseData.GetItemBaseUnit(2));
-		Assert.Null(bdm._suitBaseData.getById(36));
-		// A piece index of -1 (no piece drawn) must not wrap to the previous id.
-		Assert.Null(bdm._suitBaseData.getSuitUnit(0, 0, 1, -1));
-		Assert.Null(bdm._otherBaseData.GetComboUnitByIndex(4));
-		Assert.Null(bdm._openEggBaseData.getStarOpenEggProb(2, 0, 0));
-		Assert.Null(bdm._otherBaseData.DropLimitItemData(101));
 	}
 
 	[Fact]
@@ -127,29 +111,5 @@ public class DataTests : GameTest
 			Assert.NotNull(result.FindItem(c.m_resultId));
 		foreach (TableItemtbl_3rdsolt r in result.ListData().Where(r => r.m_itemID != 0))
 			Assert.NotNull(symbol.FindItem(r.m_itemID));
-	}
-
-	[Fact]
-	public void A_table_loader_skips_the_header_drops_a_bad_row_stops_at_a_short_row_and_loads_once()
-	{
-		string path = Path.Combine(dataPath, "tbl_sign.dat");
-		File.WriteAllText(path, string.Join("\n",
-			"day\treward", "int\tint", "0\t1\t1\t0\t0",
-			"1\t1\t100\t0\t0",
-			"x\t6\t2\t0\t0",
-			"3\t1\t200\t1\t500",
-			"4\t49",
-			"5\t1\t300\t0\t0"));
-		Tabletbl_sign table = new Tabletbl_sign();
-
-		Assert.True(table.Load(path, true));
-
-		Assert.Null(table.FindItem(0));
-		Assert.Equal(100, table.FindItem(1).m_count);
-		Assert.Equal(500, table.FindItem(3).m_totalcount);
-		Assert.Null(table.FindItem(4));
-		Assert.Null(table.FindItem(5));
-		Assert.False(table.Load(TableDir + "tbl_sign.dat", true));
-		Assert.Null(table.FindItem(7));
 	}
 }

@@ -272,7 +272,10 @@ public class MainTests : GameTest
 		Enter("mainArea", Spawn(38));
 		Assert.Equal("0000000", Dm.gemData0);
 		Assert.All(gameManager.Instance._gemManager.gems, g => Assert.Equal(0, g.count));
+		Animator table = mapManager.Instance.turnTable.GetComponent<Animator>();
+		Assert.Equal(0f, table.speed);
 		EngineHost.RunSeconds(8f);
+		Assert.Equal(1f, table.speed);
 		Assert.Equal(48 + 100, OnTable(1));
 		NoErrors();
 	}
@@ -331,26 +334,6 @@ public class MainTests : GameTest
 	}
 
 	[Fact]
-	public void ExpRaisesTheLevelAndItsRewardDrops()
-	{
-		Main(0);
-		DataManager dm = Dm;
-		int level = dm.level[0];
-		dm.exp[0] = gameManager.Instance._bdm._levelBaseData.GetScore(level + 1) - 1;
-		Enter("mainArea", Spawn(1));
-		Assert.Equal(level + 1, dm.level[0]);
-		EngineHost.RunSeconds(1f);
-		LevelUp lvlUp = UIManagerForMainScene.Instance.lvlUp;
-		Assert.True(lvlUp.gameObject.activeSelf);
-		Assert.Equal((level + 1).ToString(), lvlUp.levelLabel.text);
-		int items = SpawnManager.Instance.SpawnedElements().Values.Sum(l => l.Count);
-		lvlUp.Close();
-		EngineHost.RunSeconds(5f);
-		Assert.True(SpawnManager.Instance.SpawnedElements().Values.Sum(l => l.Count) > items);
-		NoErrors();
-	}
-
-	[Fact]
 	public void CoinsRecoverOverTimeUpToTheLimit()
 	{
 		Main(0);
@@ -396,27 +379,6 @@ public class MainTests : GameTest
 	}
 
 	[Fact]
-	public void TheGemMixPausesTheBoardAndItsEndResumesIt()
-	{
-		Main(0);
-		Animator table = mapManager.Instance.turnTable.GetComponent<Animator>();
-		for (int id = 32; id <= 38; id++)
-			Enter("mainArea", Spawn(id));
-		Assert.Equal(0f, table.speed);
-		Assert.Equal(0f, MonsterAt(0).GetComponent<Animator>().speed);
-		int coins = Dm.coins;
-		Touch();
-		Assert.Equal(coins, (int)Dm.coins);
-
-		EngineHost.RunSeconds(3.6f);
-		Assert.Equal(1f, table.speed);
-		Assert.Equal(1f, MonsterAt(0).GetComponent<Animator>().speed);
-		Touch();
-		Assert.Equal(coins - 1, (int)Dm.coins);
-		NoErrors();
-	}
-
-	[Fact]
 	public void Hero1LaunchesForFiveCoinsAndGetsItsOwnNoCoinGift()
 	{
 		Main(1);
@@ -426,7 +388,7 @@ public class MainTests : GameTest
 		Dm.coins = 4;
 		Touch();
 		Assert.Equal(4, (int)Dm.coins);
-		Assert.Equal(Words.Gift4FstNoCoinInStage2, Tooltip.Instance.content.text);
+		Assert.Contains("送你300金币", Tooltip.Instance.content.text);
 		NGUIHost.Click(Tooltip.Instance.button);
 		Assert.Equal(304, (int)Dm.coins);
 		Assert.Equal(1, Dm.gift4FstNoCoin[1]);

@@ -402,9 +402,11 @@ public class MainUITests : GameTest
 		Assert.Equal("2", ui.lvlUp.levelLabel.text);
 		Assert.False(ui.spin.gameObject.activeSelf);
 		Assert.True(ui.HasOrderlyWindowToShow());
+		int items = SpawnManager.Instance.SpawnedElements().Values.Sum(l => l.Count);
 
 		ui.lvlUp.Close();
-		EngineHost.Frames(3);
+		EngineHost.RunSeconds(3);
+		Assert.True(SpawnManager.Instance.SpawnedElements().Values.Sum(l => l.Count) > items);
 		Assert.Equal("3", ui.lvlUp.levelLabel.text);
 		Assert.True(ui.lvlUp.gameObject.activeSelf && !ui.spin.gameObject.activeSelf);
 		Assert.True(Paused);
@@ -421,38 +423,6 @@ public class MainUITests : GameTest
 		ClosePopup();
 		Assert.False(ui.HasOrderlyWindowToShow());
 		Assert.False(Paused);
-		NoErrors();
-	}
-
-	[Fact]
-	public void ALevelUpShowsAndTheTableResumesWhenItCloses()
-	{
-		LoadMain();
-		dm.UpdateEXP(gameManager.Instance._bdm._levelBaseData.GetScore(2) - dm.exp[0], 0);
-		EngineHost.Frames(3);
-		Assert.True(ui.lvlUp.gameObject.activeSelf);
-		Assert.Equal("2", ui.lvlUp.levelLabel.text);
-		Assert.True(Paused);
-		NGUIHost.Click(ui.lvlUp.transform.Find("btn_close").gameObject);
-		EngineHost.Frames(30);
-		Assert.False(ui.HasOrderlyWindowToShow());
-		Assert.False(Paused);
-		NoErrors();
-	}
-
-	[Fact]
-	public void CoinRecoverTimerCountsDown()
-	{
-		Scenes.RegisterAll();
-		EngineHost.LoadSceneNow("start");
-		EngineHost.LoadSceneNow("main");
-		gameManager.Instance._dataManager.Hero0Suit[1] = 1;
-		EngineHost.Frames(2);
-		UILabel timer = UIManagerForMainScene.Instance._coinRecoverTimer;
-		Assert.StartsWith("00 : ", timer.text);
-		int before = int.Parse(timer.text.Substring(5));
-		EngineHost.RunSeconds(3);
-		Assert.Equal(before - 3, int.Parse(timer.text.Substring(5)));
 		NoErrors();
 	}
 

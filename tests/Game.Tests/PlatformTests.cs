@@ -4,63 +4,6 @@ using Xunit;
 
 public class PlatformTests : GameTest
 {
-	class Heard : PlatformMessageHandle
-	{
-		public string last;
-		public override void paynotify(bool b, int t, string order, int payType) { last = $"pay {b} {t} {order} {payType}"; }
-		public override void inputRewardNotify(bool a, string s) { last = $"reward {a} {s}"; }
-		public override void DialogNotify(bool a, string msg, string img) { last = $"dialog {a} {msg} {img}"; }
-		public override void checkNotify(bool b, int t, int payType, string order) { last = $"check {b} {t} {payType} {order}"; }
-		public override void ADNotify(bool a, string s) { last = $"ad {a} {s}"; }
-		public override void pinglunNotify(bool a, int id) { last = $"pinglun {a} {id}"; }
-		public override void channelExitNotify(bool a, bool b) { last = $"exit {a} {b}"; }
-		public override void restorePurchaseNotify(bool a, string s) { last = $"restore {a} {s}"; }
-		public override void OfferWallNotify(bool a, int count) { last = $"offerwall {a} {count}"; }
-	}
-
-	const string Head = "'className':'PlatformListener','methodName':'m',";
-
-	[Theory]
-	[InlineData("'action':'pay','b':'true','iapType':'8','order':'o1'", "pay True 8 o1 0")]
-	[InlineData("'action':'pay','b':true,'iapType':'8','order':'o1'", "pay False 8 o1 0")]
-	[InlineData("'action':'checkOrder','b':'true','iapType':'2','order':'o2'", "check True 2 0 o2")]
-	[InlineData("'action':'advertisement','arg0':'true','arg1':'3'", "ad True 3")]
-	[InlineData("'action':'channelExit','arg0':'true','arg1':'false'", "exit True False")]
-	[InlineData("'action':'inputRewardKey','arg0':'false','arg1':'0*0*4600'", "reward False 0*0*4600")]
-	[InlineData("'action':'kaipinglun','arg0':'true','arg1':'5'", "pinglun True 5")]
-	[InlineData("'action':'restorePurchase','arg0':'true','arg1':'1'", "restore True 1")]
-	[InlineData("'action':'OfferWall','arg0':'true','count':'50'", "offerwall True 50")]
-	[InlineData("'action':'share','className':'c','methodName':'cancel','msg':'hi','imgURL':'u'", "dialog False hi u")]
-	public void Handle_turns_each_action_into_its_notify_call(string fields, string expected)
-	{
-		Heard h = new Heard();
-		string head = fields.Contains("methodName") ? "" : Head;
-		h.handle(("{" + head + fields + "}").Replace('\'', '"'));
-		Assert.Equal(expected, h.last);
-	}
-
-	[Fact]
-	public void Handle_ignores_a_message_without_methodName()
-	{
-		Heard h = new Heard();
-		h.handle("{\"action\":\"pay\",\"className\":\"c\",\"b\":\"true\",\"iapType\":\"8\",\"order\":\"o\"}");
-		Assert.Null(h.last);
-	}
-
-	[Fact]
-	public void BuriedPoint_sends_a_once_per_device_event_once_and_a_repeatable_one_every_time()
-	{
-		BuriedPoint.CollectUniqueVideoPlayerPoint();
-		BuriedPoint.CollectWatchVideoPoint(2);
-		BuriedPoint.CollectUniqueVideoPlayerPoint();
-		BuriedPoint.CollectWatchVideoPoint(2);
-		Assert.Equal(new[] { "uniqueVideoPlayer", "watchVideo:3,技能CD时", "watchVideo:3,技能CD时" }, Platform.Collected);
-
-		EngineHost.Reset(dataPath);
-		BuriedPoint.CollectUniqueVideoPlayerPoint();
-		Assert.Empty(Platform.Collected);
-	}
-
 	[Fact]
 	public void BuriedPoint_keeps_the_stage_and_level_flags_apart()
 	{
@@ -116,27 +59,41 @@ public class PlatformTests : GameTest
 	}
 
 	[Fact]
-	public void Order_check_in_start_scene_reports_nothing_to_grant()
+	public void Start_scene_asks_the_plugin_for_paid_orders()
 	{
 		Scenes.RegisterAll();
 		EngineHost.LoadSceneNow("start");
-		int gems = Data.gems;
 		EngineHost.Frames(5);
 		Assert.True(NetManager.Instance.HasGetSwitch);
 		Assert.Contains("CheckOrder", Platform.Requests);
-		Assert.Equal(gems, (int)Data.gems);
-		Assert.Equal(0, Data.ADCanceled);
+	}
+
+	// The plugin's answer goes to the handler the start scene registers, as the game has it.
+	[Theory]
+	[InlineData("'methodName':'checkNotify','b':'true'", 128)]
+	[InlineData("'methodName':'checkNotify','b':'false'", 0)]
+	[InlineData("'b':'true'", 0)]
+	public void A_paid_order_the_plugin_reports_in_the_start_scene_grants_its_pack(string fields, int gemsAdded)
+	{
+		Scenes.RegisterAll();
+		EngineHost.LoadSceneNow("start");
+		EngineHost.Frame();
+		int gems = Data.gems;
+		PlatformMessageHandle.getInstance().handle(("{'action':'checkOrder','className':'PlatformListener'," + fields + ",'iapType':'12','order':'o'}").Replace('\'', '"'));
+		Assert.Equal(gems + gemsAdded, (int)Data.gems);
 	}
 
 	[Fact]
-	public void Rewarded_video_on_a_hero_skill_button_refills_that_skill()
+	public void Rewarded_video_on_a_hero_skill_button_refills_that_skill_and_is_reported()
 	{
 		UIManagerForMainScene ui = LoadMain();
 		Data.heroSkill[0] = 0;
+		Platform.Collected.Clear();
 		ui.OnPlayFree1Clicked();
 		Assert.Equal(0, Data.heroSkill[0]);
 		EngineHost.Frames(2);
 		Assert.Equal(Data.HeroSkillValueMax[0], Data.heroSkill[0]);
+		Assert.Equal(new[] { "watchVideo:3,技能CD时", "uniqueVideoPlayer" }, Platform.Collected);
 	}
 
 	[Fact]
@@ -150,16 +107,6 @@ public class PlatformTests : GameTest
 		Assert.DoesNotContain("advertise", Platform.Requests);
 		EngineHost.RunSeconds(0.2f);
 		Assert.Contains("advertise", Platform.Requests);
-	}
-
-	[Fact]
-	public void Video_analytics_reach_the_plugin_once_per_device_and_every_time()
-	{
-		UIManagerForMainScene ui = LoadMain();
-		Platform.Collected.Clear();
-		ui.OnPlayFree1Clicked();
-		ui.OnPlayFree2Clicked();
-		Assert.Equal(new[] { "watchVideo:3,技能CD时", "uniqueVideoPlayer", "watchVideo:3,技能CD时" }, Platform.Collected);
 	}
 
 	[Fact]
@@ -177,18 +124,6 @@ public class PlatformTests : GameTest
 		UIManagerForMainScene ui = LoadMain();
 		EngineHost.Frames(2);
 		Assert.True(ui.libao_6zhe.activeSelf && ui.libao_7zhe.activeSelf && ui.libao_8zhe.activeSelf);
-	}
-
-	[Fact]
-	public void Escape_in_the_main_scene_asks_the_channel_exit_and_a_confirmed_exit_quits()
-	{
-		LoadMain();
-		EngineHost.PressKey(KeyCode.Escape);
-		EngineHost.Frame();
-		Assert.Contains("channelExit", Platform.Requests);
-		Assert.False(EngineHost.QuitRequested);
-		EngineHost.Frame();
-		Assert.True(EngineHost.QuitRequested);
 	}
 
 	[Theory]

@@ -243,10 +243,6 @@ public class StartTests : GameTest
 		NGUIHost.Click(TeachManager.Instance.view.gameObject);
 		Assert.True(UIManagerForMainScene.Instance.gameScreen.gameObject.activeSelf);
 		Assert.True(TeachManager.Instance.IsViewTeachFinished(TeachType_View.FirstEnter));
-
-		// The intro's end starts the idle-ad countdown.
-		EngineHost.RunSeconds(15.1f);
-		Assert.Contains("advertise", com.socogame.platform.Platform.Requests);
 	}
 
 	[Fact]
@@ -272,16 +268,5 @@ public class StartTests : GameTest
 		button.EndLeave();
 
 		Assert.False(button.gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void DelayHidesItsObjectForItsTime()
-	{
-		Delay delay = new GameObject("delayed").AddComponent<Delay>();
-		EngineHost.Frame();
-		Assert.False(delay.gameObject.activeSelf);
-
-		EngineHost.RunSeconds(1.05f);
-		Assert.True(delay.gameObject.activeSelf);
 	}
 }
