@@ -87,6 +87,7 @@ public class CollectionInfo_sell : MonoBehaviour
         rMulti.SetStatusBar();
 
         currentSelectedItem.UpdateCount(count*-1);
+        UIManagerForMainScene.Instance.collectionScreenMgr.collectionSuitManager.CheckSuitComlete(currentSelectedItem._data.suitid);
 
         gameObject.SetActive(false);
 

@@ -450,7 +450,7 @@ public class CollectionSuitManager : MonoBehaviour
 
     private void MixReward()
     {
-        logicManager.Instance.UpdateSuitReward(true, 1, gameManager.Instance._hero,pageIndex);
+        logicManager.Instance.UpdateSuitReward(true, 1, gameManager.Instance._hero,pageIndex % 2);
 
         //Burried Point for SuitMade
         if (gameManager.Instance._hero == 0)

@@ -106,6 +106,10 @@ public class RewardMulti : OrderlyWindow
 			ItemBaseData.ItemBaseUnit unit = _bdm._itemBaseData.GetItemBaseUnit(info.type);
 			obj.transform.Find("icon").GetComponent<UISprite>().spriteName = unit.icon[_hero];
 		}
+		else
+		{
+			obj.transform.Find("icon").GetComponent<UISprite>().spriteName = _bdm._suitBaseData.getById(info.type - RewardInfo.SuitFlag).icon;
+		}
 		obj.transform.Find("num").GetComponent<UILabel>().text = "x" + info.count;
 	}
 

@@ -974,7 +974,7 @@ public class UIManagerForMainScene : MonoBehaviour
     /// </summary>
     IEnumerator ShowOrderlyWindow()
     {
-        if(currShowOrderlyWnd != null && currShowNormalWnd != null)
+        if(currShowOrderlyWnd != null || currShowNormalWnd != null)
         {
             yield return null;
         }

@@ -103,6 +103,20 @@ public class DataTests : GameTest
 	}
 
 	[Fact]
+	public void Chest_suit_chances_are_steps_so_every_suit_can_drop()
+	{
+		BaseDataManager bdm = new BaseDataManager();
+		bdm.Init();
+		int[][] thresholds = { new[] { 1000, 2000, 3000 }, new[] { 2000, 4000, 6000 }, new[] { 2500, 5000, 7500, 10000 } };
+		for (int box = 45; box <= 47; box++)
+		{
+			ChestBaseData.ChestBaseUnit chest = bdm._chestBaseData.getChestBaseUnit(box);
+			Assert.Equal(thresholds[box - 45], chest.suitData1.Select(d => d[1]));
+			Assert.Equal(thresholds[box - 45], chest.suitData2.Select(d => d[1]));
+		}
+	}
+
+	[Fact]
 	public void Shipped_start_and_slot_tables_load_and_point_at_each_other()
 	{
 		Tabletbl_sign sign = new Tabletbl_sign();

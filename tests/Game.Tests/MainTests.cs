@@ -434,6 +434,24 @@ public class MainTests : GameTest
 	}
 
 	[Fact]
+	public void Hero1MixesAFullOnionPageAndTheSuitIsSaved()
+	{
+		Main(1);
+		CollectionSuitManager csm = UIManagerForMainScene.Instance.collectionScreenMgr.collectionSuitManager;
+		foreach (CollectionItem item in csm.btnCollectionItem1_onion)
+			csm.AddSuit(item._data);
+		NGUIHost.Click(UIManagerForMainScene.Instance.btnCollection);
+		EngineHost.Frames(2);
+		csm.suitGrid.CenterOn(csm.btnCollectionItem1_onion[0].transform.parent);
+		csm.MixButtonPressed();
+		Assert.Equal(1, Dm.Hero1Suit[0]);
+		Assert.Equal(0, csm.btnCollectionItem1_onion[0].Count);
+		EngineHost.SendMessageToAll("OnApplicationPause", true);
+		Assert.Equal(1, Dm.getHero1Suit(0));
+		NoErrors();
+	}
+
+	[Fact]
 	public void BackKeyAsksTheChannelAndQuitsWithASave()
 	{
 		Main(0);

@@ -228,6 +228,38 @@ public class MainUITests : GameTest
 	}
 
 	[Fact]
+	public void SellingTheOnlyPieceOfASlotLeavesTheSuitUnmixable()
+	{
+		LoadMain();
+		CollectionSuitManager csm = ui.collectionScreenMgr.collectionSuitManager;
+		foreach (CollectionItem item in csm.btnCollectionItem1)
+			csm.AddSuit(item._data);
+		NGUIHost.Click(ui.btnCollection);
+		EngineHost.Frames(2);
+		NGUIHost.Click(csm.btnCollectionItem1[0].gameObject);
+		csm.collectionInfo_sell.SellButton2Pressed();
+		ClosePopup();
+		csm.MixButtonPressed();
+		Assert.Equal(Words.NotEnoughSuit, Tooltip.Instance.content.text);
+		Assert.Equal(0, dm.Hero0Suit[0]);
+		NoErrors();
+	}
+
+	[Fact]
+	public void ASuitPieceInARewardShowsTheSuitsIcon()
+	{
+		LoadMain();
+		SuitBaseData.SuitUnit suit = gameManager.Instance._bdm._suitBaseData.getById(15);
+		RewardInfo info = new RewardInfo { type = suit.id, count = 1 };
+		info.ToSuitIdx();
+		ui.MultiReward(new List<RewardInfo> { info }, false, true);
+		Transform shown = Popup().grid.transform.GetChild(0);
+		Assert.Equal(suit.icon, shown.Find("icon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("x1", shown.Find("num").GetComponent<UILabel>().text);
+		NoErrors();
+	}
+
+	[Fact]
 	public void MonsterCollectionShowsWhatWasMet()
 	{
 		LoadMain();
@@ -362,6 +394,27 @@ public class MainUITests : GameTest
 		ui.spin.turnplate_item.SecondStartBtnPressed();
 		Assert.True(ui.shop.gameObject.activeSelf && ui.shop.pages[1].activeSelf);
 		Assert.True(ui.spin.turnplate_item.button2nd.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AQueuedEggWaitsForTheWheelWhenTheShopOpenedFromItCloses()
+	{
+		LoadMain();
+		dm.gems = 0;
+		ui.spin.AddItem(TurnplateType.Item);
+		EngineHost.Frames(3);
+		ui.OpenEgg(gameManager.Instance._itemManager.Spawn((int)EItemSpVaule.Egg1, Vector3.zero).GetComponent<ItemUnit>());
+		ui.spin.turnplate_item.FirstStartBtnPressed();
+		EngineHost.RunSeconds(7);
+		ui.spin.turnplate_item.SecondStartBtnPressed();
+		NGUIHost.Click(ui.shop.transform.Find("btn_close").gameObject);
+		EngineHost.Frames(30);
+		Assert.Empty(ui.GetComponentsInChildren<OpenEgg>());
+
+		ui.spin.turnplate_item.SecondGetPressed();
+		ClosePopup();
+		Assert.Single(ui.GetComponentsInChildren<OpenEgg>());
 		NoErrors();
 	}
 
