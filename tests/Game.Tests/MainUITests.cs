@@ -383,22 +383,7 @@ public class MainUITests : GameTest
 	}
 
 	[Fact]
-	public void AWheelSpinShortOfGemsOpensTheGemShop()
-	{
-		LoadMain();
-		dm.gems = 0;
-		ui.spin.AddItem(TurnplateType.Item);
-		EngineHost.Frames(3);
-		ui.spin.turnplate_item.FirstStartBtnPressed();
-		EngineHost.RunSeconds(7);
-		ui.spin.turnplate_item.SecondStartBtnPressed();
-		Assert.True(ui.shop.gameObject.activeSelf && ui.shop.pages[1].activeSelf);
-		Assert.True(ui.spin.turnplate_item.button2nd.activeSelf);
-		NoErrors();
-	}
-
-	[Fact]
-	public void AQueuedEggWaitsForTheWheelWhenTheShopOpenedFromItCloses()
+	public void AWheelSpinShortOfGemsOpensTheGemShopAndAQueuedEggWaitsForTheWheel()
 	{
 		LoadMain();
 		dm.gems = 0;
@@ -408,6 +393,8 @@ public class MainUITests : GameTest
 		ui.spin.turnplate_item.FirstStartBtnPressed();
 		EngineHost.RunSeconds(7);
 		ui.spin.turnplate_item.SecondStartBtnPressed();
+		Assert.True(ui.shop.gameObject.activeSelf && ui.shop.pages[1].activeSelf);
+		Assert.True(ui.spin.turnplate_item.button2nd.activeSelf);
 		NGUIHost.Click(ui.shop.transform.Find("btn_close").gameObject);
 		EngineHost.Frames(30);
 		Assert.Empty(ui.GetComponentsInChildren<OpenEgg>());
