@@ -260,9 +260,7 @@ public class BoxItem : MonoBehaviour {
         List<RewardInfo> rewards = new List<RewardInfo>();
 
         int random1;
-        // The loop bound is the row count of itemData, but it indexes itemData[hero][i], so the
-        // hero's table must have at least that many rows.
-        for (int i = 0; i < chestDatas.itemData.Count; i++)
+        for (int i = 0; i < chestDatas.itemData[gameManager.Instance._hero].Count; i++)
         {
             // Rolls 0..10000 inclusive, so a chance of 10000 always hits and 0 hits only on a roll
             // of 0.

@@ -182,7 +182,6 @@ public class DailyMissionBaseData
 			{
 				this.rewardnum.Add(u.rewardnum[i]);
 			}
-			this.questdes=u.questdes;
 			this.level=u.level;
 			
 		}

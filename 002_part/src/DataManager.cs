@@ -970,9 +970,8 @@ public class DataManager
             int i = 1;
             for (; i <= offset; i++)
             {
-                // The reward is looked up with the old level on every pass, not the level being
-                // reached.
-                reward = gameManager.Instance._bdm._levelBaseData.GetReward(oldLevel, hero);
+                // Each pass takes the reward of the level it leaves, as a single level-up does.
+                reward = gameManager.Instance._bdm._levelBaseData.GetReward(oldLevel + i - 1, hero);
 
                 int theLevel=oldLevel + i;
 

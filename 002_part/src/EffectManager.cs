@@ -212,9 +212,7 @@ public class EffectManager : MonoBehaviour {
             paTrans.position = pos;
             paTrans.localRotation = Quaternion.Euler(new Vector3(-45, 0, 0));
             PlayParticle(paTrans);
-            // Only deactivated after 0.9 s and never despawned, so the object is not given back to
-            // the pool.
-            StartCoroutine(StopEffect(paTrans.gameObject, 0.9f));
+            DespawnFromPool(EffectType.EFF_MonsterDead, paTrans, 0.9f);
         }
     }
 

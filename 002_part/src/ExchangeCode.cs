@@ -154,6 +154,10 @@ public class ExchangeCode : MonoBehaviour
 
     void InvalidCodeNotify(ExchangeCodeItem sender)
     {
+        if (ItemInvalidEvent != null)
+        {
+            ItemInvalidEvent(sender.CodeType, sender.Index);
+        }
         // Codes that are invalid or used are renamed with 90 plus the count, then the grid is
         // repositioned.
         UIGrid grid = sender.transform.parent.GetComponent<UIGrid>();

@@ -197,7 +197,7 @@ public class ItemManager:MonoBehaviour{
 				System.Random rd = new System.Random();
 				List<Transform> newList=new List<Transform>();
 				foreach(var g in tableCenterDummy){
-					newList.Insert(rd.Next(newList.Count), g);
+					newList.Insert(rd.Next(newList.Count + 1), g);
 				}
 				for(int i=0;i<newList.Count&&i<remainCount;i++){
 					if(!bTogether){
@@ -277,6 +277,8 @@ public class ItemManager:MonoBehaviour{
 		pos.y += 20;
 		for(int i=0;i<count;i++){
 			Transform inst = _spawn(id,pos);
+			if(inst==null)
+				continue;
 			Debug.Log("_SpawnMultiple_monsterToTable   name ="+ inst.name+"  monPos="+monParent.position);
 			inst.GetComponent<Rigidbody> ().AddForce (dir * 100000);
 			yield return new WaitForSeconds (deltaTime);
@@ -307,7 +309,7 @@ public class ItemManager:MonoBehaviour{
 			return;
 		Transform tempItem=null;
 		Animator anim=null;
-		for(int i=0;i<count&&i<list.Count;i++){
+		for(int i=0;i<count&&list.Count>0;i++){
 			int index=UnityEngine.Random.Range(0,list.Count);
 			tempItem = list[index];
 			ItemUnit unit = tempItem.GetComponent<ItemUnit>();

@@ -17,6 +17,7 @@ public class ItemUnit : MonoBehaviour {
 	public int _LastTime;
 	public float lasttime;
 	public TimeBoard _timerText;
+	int _timerType;
 	public FreeSlotBoard _freeBoard;
 	public Transform _skillCoinEff;
 
@@ -138,6 +139,7 @@ public class ItemUnit : MonoBehaviour {
 		lasttime = Time.time;
 		_timerText = timerText;
 		_timerText._target = this;
+		_timerType = type;
 
 		// Above 10 s the board uses the normal colour, otherwise the warning colour.
 		if(limitTime>_damgTime){
@@ -164,7 +166,7 @@ public class ItemUnit : MonoBehaviour {
 			// The remaining time is truncated, so 9.7 s left shows as 9.
 			_LastTime=(int)(_LimitTime-time);
 			if (_LastTime <= _damgTime){
-				_timerText.SetColor(true,1);
+				_timerText.SetColor(true,_timerType);
 			}
 			_timerText.UpdateTimer (_LastTime);
 		}

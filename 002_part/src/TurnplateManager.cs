@@ -110,8 +110,8 @@ public class TurnplateManager : OrderlyWindow {
 			_rewardInfos.Add(info1);
 			RewardMulti mul = UIManagerForMainScene.Instance.MultiReward(_rewardInfos,true,true);
 		}
-		// This log reads result1.itemid even when the null check above skipped the award.
-		Debug.Log("TurnplateAward_item@@@@@@@@result itemid=" + result1.itemid + " num=" +result1.num + "   facotr=" + factor);
+		if(result1 != null)
+			Debug.Log("TurnplateAward_item@@@@@@@@result itemid=" + result1.itemid + " num=" +result1.num + "   facotr=" + factor);
 	}
 
 	/// <summary>

@@ -927,10 +927,12 @@ public class UIManagerForMainScene : MonoBehaviour
 
     void Update()
     {
+#if UNITY_EDITOR
         if(Input.GetKeyDown(KeyCode.F12))
         {
             DailyMissionReward(dailyMissionMgr.currMission);
         }
+#endif
     }
 
     /// <summary>

@@ -21,8 +21,8 @@ public class animationManager{
 
 	public bool isPlaying(GameObject animatorObj, string name){
 		if(animatorObj.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(name))
-			return false;
+			return true;
 		
-		return true;
+		return false;
 	}
 }

@@ -42,7 +42,8 @@ public class monster : MonoBehaviour
 	/* attack to live */
 	void OnCollisionEnter(Collision collisionInfo)
 	{
-		if (isDie == true)
+		// Life at zero covers the half second before a delayed Dead sets isDie.
+		if (isDie == true || life <= 0)
 			return;
 
 		if (collisionInfo.gameObject.tag == "coin")

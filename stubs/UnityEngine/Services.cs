@@ -27,7 +27,7 @@ namespace UnityEngine
 		internal static void Reset() { time = deltaTime = realTime = 0f; frameCount = 0; _timeScale = 1f; }
 	}
 
-	public enum KeyCode { Escape = 27, F12 = 293 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{

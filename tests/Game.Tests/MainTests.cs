@@ -222,10 +222,13 @@ public class MainTests : GameTest
 			EngineHost.Collide(m.gameObject, Spawn(1).gameObject);
 			hits++;
 		}
+		EngineHost.Collide(m.gameObject, Spawn(1).gameObject);
 		EngineHost.RunSeconds(2f);
 		Assert.True(m.isDie);
 		Assert.True(m.GetComponent<Animator>().GetBool("dead"));
 		Assert.Equal(1, Dm.dailyKillMonsterNum);
+		Assert.Empty(PathologicalGames.PoolManager.Pools["EffectPool"]._perPrefabPoolOptions
+			.Single(p => p.prefab == EffectManager.Instance.EFF_MonsterDead.transform).spawned);
 		Assert.True(OnTable(1) >= coins + 1 + hits + 3);
 
 		EngineHost.Send(m.gameObject, "destroyMonster");
@@ -254,6 +257,19 @@ public class MainTests : GameTest
 		Assert.Equal(1, result);
 		Assert.Equal(coins + 25, OnTable(1));
 		Assert.Equal(tries, Dm.allLabaNum[0]);
+		NoErrors();
+	}
+
+	[Fact]
+	public void FruitMachineCoinChangeTurnsTheAskedNumberOfTableCoins()
+	{
+		Main(0);
+		foreach (Transform t in SpawnManager.Instance.SpawnedElements(1).Skip(4).ToList())
+			gameManager.Instance._itemManager.Despawn(t.GetComponent<ItemUnit>());
+		foreach (Transform t in SpawnManager.Instance.SpawnedElements(1))
+			Enter("tableArea", t.GetComponent<ItemUnit>());
+		gameManager.Instance._itemManager.RandomCoinsToChange(3, CoinChangeType.ToLong);
+		Assert.Equal(3, SpawnManager.Instance.SpawnedElements(1).Count(t => t.GetComponent<ItemUnit>().coinSpVaule == EItemSpVaule.Coin5));
 		NoErrors();
 	}
 

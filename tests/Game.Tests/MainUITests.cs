@@ -149,13 +149,15 @@ public class MainUITests : GameTest
 		EngineHost.Frames(2);
 		Assert.True(ui.box.gameObject.activeSelf);
 		int coins = dm.coins;
+		// A hero table with more rows than there are heroes: every row is rolled.
+		gameManager.Instance._bdm._chestBaseData.getChestBaseUnit((int)EItemSpVaule.box_common_num).itemData[0].Add(new[] { 1, 1000, 1000, 10000 });
 
 		NGUIHost.Click(ui.box.unlockBtnList[0]);
 		EngineHost.RunSeconds(2.1f);
 		Assert.NotNull(Popup());
 		Assert.Equal(0, (int)dm.key1);
 		Assert.Equal(1, dm.chestNum(EItemSpVaule.box_common_num));
-		Assert.True(dm.coins > coins);
+		Assert.True(dm.coins > coins + 1000);
 		ClosePopup();
 
 		int price = gameManager.Instance._bdm._itemBaseData.keyPrice;
@@ -446,12 +448,16 @@ public class MainUITests : GameTest
 
 		ui.lvlUp.Close();
 		EngineHost.RunSeconds(3);
-		Assert.True(SpawnManager.Instance.SpawnedElements().Values.Sum(l => l.Count) > items);
+		LevelBaseData levels = gameManager.Instance._bdm._levelBaseData;
+		Assert.Equal(items + levels.GetReward(1, 0)[0][1], SpawnManager.Instance.SpawnedElements().Values.Sum(l => l.Count));
 		Assert.Equal("3", ui.lvlUp.levelLabel.text);
 		Assert.True(ui.lvlUp.gameObject.activeSelf && !ui.spin.gameObject.activeSelf);
 		Assert.True(Paused);
 
+		items = SpawnManager.Instance.SpawnedElements().Values.Sum(l => l.Count);
 		ui.lvlUp.Close();
+		EngineHost.RunSeconds(3);
+		Assert.Equal(items + levels.GetReward(2, 0)[0][1], SpawnManager.Instance.SpawnedElements().Values.Sum(l => l.Count));
 		EngineHost.Frames(3);
 		Assert.False(ui.lvlUp.gameObject.activeSelf);
 		Assert.True(ui.spin.turnplate_item.gameObject.activeInHierarchy);
