@@ -30,9 +30,11 @@ public class PooledSound : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Clears the clip so a later spawn without a clip stays silent.
+	/// Clears the clip so a later spawn without a clip stays silent, and calls off a pending
+	/// self-despawn so it cannot cut off the next use.
 	/// </summary>
 	public void OnDespawned () {
+		CancelInvoke("delayedDespawn");
 		audioSrc.Stop();
 		audioSrc.clip = null;
 		

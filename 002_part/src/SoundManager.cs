@@ -171,6 +171,7 @@ public class SoundManager : MonoBehaviour
 		// Sources not in fxAudioList are neither stopped nor despawned.
 		if(fxAudioList.Contains(source)){
 			source.Stop();
+			fxAudioList.Remove(source);
 		
    			PathologicalGames.PoolManager.Pools["Sounds"].Despawn(source.transform);
 		}
@@ -225,17 +226,14 @@ public class SoundManager : MonoBehaviour
     }
     public void StopMusicSound(BgMusicType typeName)
     {
-        if (isPlayMusicVolume)
-        {
-            string name = typeName.ToString();
+        string name = typeName.ToString();
 
-            for (int i = 0; i < musicClip.Count; i++)
+        for (int i = 0; i < musicClip.Count; i++)
+        {
+            if (name == musicClip[i].name)
             {
-                if (name == musicClip[i].name)
-                {
-                    _audio.Stop();
-                    return;
-                }
+                _audio.Stop();
+                return;
             }
         }
     }
@@ -260,7 +258,7 @@ public class SoundManager : MonoBehaviour
 
 	public void PlayMusicSoundOverlap(BgMusicType typeName)
     {
-        if (musicClip == null) return;
+        if (musicClip == null || spawnPool == null) return;
         if (isPlayMusicVolume)
         {
 			string name = typeName.ToString();
@@ -323,23 +321,24 @@ public class SoundManager : MonoBehaviour
         {
             string name = typeName.ToString();
 
-            for (int i = 0; i < musicClip.Count; i++)
+            for (int i = 0; i < musicAudioList.Count; i++)
             {
-                if (name == musicClip[i].name)
+                if (name == musicAudioList[i].name)
                 {
-                    _audio.Pause();
-                    return;
+                    musicAudioList[i].Pause();
                 }
             }
         }
     }
 	
 	/// <summary>
-	/// Applies to tracked sources now and to later spawns through fxVolume.
+	/// Applies to later spawns through fxVolume, and to tracked sources now unless effects are off;
+	/// then unmuting applies it.
 	/// </summary>
 	public void UpdateFxVolume(float volume)
 	{
 		this.fxVolume = volume;
+		if(!isPlayFxVolume) return;
 		
 		foreach(AudioSource source in fxAudioList){
 			source.volume = volume;
@@ -349,6 +348,7 @@ public class SoundManager : MonoBehaviour
 	public void UpdateMusicVolume(float volume)
 	{
 		this.musicVolume = volume;
+		if(!isPlayMusicVolume) return;
 		
 		foreach(AudioSource source in musicAudioList){
 			source.volume = volume;

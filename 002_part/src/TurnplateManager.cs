@@ -84,9 +84,7 @@ public class TurnplateManager : OrderlyWindow {
 		if(gameManager.Instance._hero == 0){
 			SoundManager.Instance.PlayMusicSound(BgMusicType.bgm_stage1, true, false);
 		}else{
-			// Both branches resume bgm_stage1, so the _hero value makes no difference when the
-			// wheel closes.
-			SoundManager.Instance.PlayMusicSound(BgMusicType.bgm_stage1, true, false);
+			SoundManager.Instance.PlayMusicSound(BgMusicType.bgm_stage2, true, false);
 		}
 
 		this.gameObject.SetActive(false);

@@ -437,4 +437,78 @@ public class MainTests : GameTest
 		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(dataPath, "saveCoinData_" + (HeroType)1 + ".xml")));
 		NoErrors();
 	}
+
+	// ---- Sound ----
+
+	static AudioSource Music { get { return SoundManager.Instance.GetComponent<AudioSource>(); } }
+
+	static AudioSource FireSkill0()
+	{
+		Dm.setOwnSkill(0, 1);
+		Dm.heroSkill[0] = Dm.HeroSkillValueMax[0];
+		NGUIHost.Click(UIManagerForMainScene.Instance._heroSkillButton[0].gameObject);
+		return EngineHost.FindObject("bgm_skill1").GetComponent<AudioSource>();
+	}
+
+	[Fact]
+	public void OverlappedMusicAskedForBeforeTheSoundManagerStartsIsSkipped()
+	{
+		Scenes.RegisterAll();
+		SoundManager.Instance.PlayMusicSoundOverlap(BgMusicType.bgm_skill1);
+		Assert.True(EngineHost.FindObject("bgm_skill1") == null);
+	}
+
+	[Fact]
+	public void PausingASkillsOverlappedMusicPausesIt()
+	{
+		Main(0);
+		AudioSource skill = FireSkill0();
+		Assert.True(skill.isPlaying);
+		SoundManager.Instance.PauseMusicSoundOverlap(BgMusicType.bgm_skill1);
+		Assert.False(skill.isPlaying);
+	}
+
+	[Fact]
+	public void TheWheelClosingForHero1ResumesStage2Music()
+	{
+		Main(1);
+		UIManagerForMainScene.Instance.spin.AddItem(TurnplateType.Item);
+		EngineHost.Frames(3);
+		Assert.False(Music.isPlaying);
+		UIManagerForMainScene.Instance.spin.turnplate_item.FirstStartBtnPressed();
+		EngineHost.RunSeconds(7);
+		UIManagerForMainScene.Instance.spin.turnplate_item.SecondGetPressed();
+		Assert.True(Music.isPlaying);
+		Assert.Equal("bgm_stage2", Music.clip.name);
+	}
+
+	[Fact]
+	public void VolumesChangedWhileMutedStayMutedUntilUnmuted()
+	{
+		Main(0);
+		AudioSource skill = FireSkill0();
+		AudioSource fire = EngineHost.AllObjects.Single(g => g.name.StartsWith("game_skill1fire")).GetComponent<AudioSource>();
+		SoundManager.Instance.IsPlayMusicVolume(false);
+		SoundManager.Instance.IsPlayFxVolume(false);
+		SoundManager.Instance.UpdateMusicVolume(0.5f);
+		SoundManager.Instance.UpdateFxVolume(0.5f);
+		Assert.Equal(0f, skill.volume);
+		Assert.Equal(0f, Music.volume);
+		Assert.Equal(0f, fire.volume);
+		SoundManager.Instance.IsPlayMusicVolume(true);
+		SoundManager.Instance.IsPlayFxVolume(true);
+		Assert.Equal(0.5f, skill.volume);
+		Assert.Equal(0.5f, fire.volume);
+	}
+
+	[Fact]
+	public void MusicStoppedWhileMutedStaysStoppedOnUnmute()
+	{
+		Main(0);
+		Assert.True(Music.isPlaying);
+		SoundManager.Instance.IsPlayMusicVolume(false);
+		SoundManager.Instance.StopMusicSound(BgMusicType.bgm_stage1);
+		SoundManager.Instance.IsPlayMusicVolume(true);
+		Assert.False(Music.isPlaying);
+	}
 }
