@@ -439,8 +439,8 @@ public class UIManager : MonoBehaviour {
         while (true) {
             lvlItemNext = Tabletbl_lvup.Instance().FindItem(newLvl + 1);
             if (_dataManager.exp[_hero] >= lvlItemNext.m_levelupterm) {
+                if (newLvl >= 99) break;
                 newLvl++;
-                if (newLvl > 99) break;
                 levelUpGet += lvlItemNext.m_leveluprewardcount;
             }
             else break;
@@ -731,7 +731,7 @@ public class UIManager : MonoBehaviour {
     /// disabled while gift gems are being given, and one after-window action runs.
     /// </summary>
     IEnumerator ShowOrderlyWindow() {
-        if (currShowOrderlyWnd != null && currShowNormalWnd != null) {
+        if (currShowOrderlyWnd != null || currShowNormalWnd != null) {
             yield return null;
         }
         else if (windowList.Count == 0)
@@ -756,8 +756,11 @@ public class UIManager : MonoBehaviour {
             if (!wnd.gameObject.activeSelf) {
                 yield return new WaitForSeconds(.05f);
                 // A front insert during the 0.05 s wait changes the head. In that case this run
-                // stops and leaves the queue untouched.
+                // gives up its mark and starts a new run, which shows the new head once no window
+                // is open.
                 if (currShowOrderlyWnd != windowList[0].gameObject) {
+                    if (currShowOrderlyWnd == wnd.gameObject) currShowOrderlyWnd = null;
+                    StartCoroutine(ShowOrderlyWindow());
                     yield return null;
                 }
                 else {

@@ -1002,10 +1002,19 @@ public class UIManagerForMainScene : MonoBehaviour
             {
                 yield return new WaitForSeconds(0.05f);
                 // After the delay the popup only shows if it is still at the head of the queue and
-                // no shop, box or collection screen has opened. Otherwise it stays queued for the
-                // next ClearCurrWindow.
+                // no shop, box or collection screen has opened. Otherwise it stays queued, this run
+                // gives up its mark and a new run starts now, or when that screen's close calls
+                // ClearCurrWindow.
                 if((windowList.Count > 0 && currShowOrderlyWnd != windowList[0].gameObject) || HasButtonTrigWindowShow())
                 {
+                    if(currShowOrderlyWnd == wnd.gameObject)
+                    {
+                        currShowOrderlyWnd = null;
+                    }
+                    if(!HasButtonTrigWindowShow())
+                    {
+                        StartCoroutine(ShowOrderlyWindow());
+                    }
                     yield return null;
                 }
                 else

@@ -599,7 +599,7 @@ public class UIManagerForStartScene : MonoBehaviour
 
 
                 // lastCoinTick is read as DateTime ticks; if the device clock moved backwards
-                // passSecond is negative and count can come out negative, which lowers coins.
+                // passSecond is negative and count is held at 0, so no coins are taken.
                 System.DateTime oldTime = new System.DateTime(_datamanager.lastCoinTick);
                 System.DateTime nowTime = System.DateTime.Now;
 
@@ -611,7 +611,7 @@ public class UIManagerForStartScene : MonoBehaviour
                 // Whole recovery periods elapsed since the last coin tick, in integer seconds.
                 // Example: 950 s passed with a 300 s timer gives 3 periods; with coinRecoverNum 5
                 // that is 15 coins, capped at delta.
-                int count = (int)passSecond / _datamanager.coinRecoverTimer;
+                int count = Math.Max(0, (int)passSecond / _datamanager.coinRecoverTimer);
                 // Recovery only tops coins up to coinRecoverLimit, never past it; coins already at
                 // or above the limit skip this block entirely.
                 int addupNum = count * _datamanager.coinRecoverNum > delta ? delta : count * _datamanager.coinRecoverNum;
@@ -767,15 +767,16 @@ public class UIManagerForStartScene : MonoBehaviour
 
         
 
+        int idx = stagePageIdx;
         yield return new WaitForSeconds(delay);
 
-        canUnlocks[stagePageIdx].SetActive(false);
-        stagesLocked[stagePageIdx].SetActive(false);
-        stagesNormal[stagePageIdx].SetActive(true);
+        canUnlocks[idx].SetActive(false);
+        stagesLocked[idx].SetActive(false);
+        stagesNormal[idx].SetActive(true);
 
 
         // Saved immediately so the unlock survives a crash before the next pause or quit save.
-        _datamanager.stageLockInfos[stagePageIdx] = 1;
+        _datamanager.stageLockInfos[idx] = 1;
         _datamanager.SaveStageLockData();
 
 
@@ -917,9 +918,12 @@ public class UIManagerForStartScene : MonoBehaviour
                 GrayUIController.Instance.ChangeUISpriteToGray(startBtn.GetComponent<UISprite>(), true, false);
 
                 // Triggers the unlock animation and coroutine straight away for an affordable
-                // locked stage, using stagePageIdx rather than idx, so it acts on the page
+                // locked stage: stagePageIdx points at idx for the call, then back at the page
                 // currently shown.
+                int shownIdx = stagePageIdx;
+                stagePageIdx = idx;
                 OnLockMaskClick();
+                stagePageIdx = shownIdx;
 
             }
             else

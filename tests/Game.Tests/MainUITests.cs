@@ -406,6 +406,21 @@ public class MainUITests : GameTest
 	}
 
 	[Fact]
+	public void APopupWaitingToShowWhenTheShopOpensShowsOnceTheShopCloses()
+	{
+		LoadMain();
+		ui.spin.AddItem(TurnplateType.Item);
+		NGUIHost.Click(ui.btn_addCoin);
+		EngineHost.RunSeconds(0.1f);
+		Assert.False(ui.spin.gameObject.activeSelf);
+		NGUIHost.Click(ui.shop.transform.Find("btn_close").gameObject);
+		EngineHost.Frames(3);
+		Assert.True(ui.spin.turnplate_item.gameObject.activeInHierarchy);
+		Assert.True(Paused);
+		NoErrors();
+	}
+
+	[Fact]
 	public void GemWheelSpinsPaysAndSpinsAgainForGems()
 	{
 		LoadMain();

@@ -287,6 +287,29 @@ public class SlotsTests : GameTest
 	}
 
 	[Fact]
+	public void TheMachineStaysPausedUnderARewardPopupWhenTheShopBeneathItCloses()
+	{
+		// The start scene installs the platform's answer handler before any stage opens.
+		unityPlatformMessageHandle.InitSelf();
+		Open();
+		Click(ui.transform, "btn_addCoin");
+		Click(ui.shop.pages[0].transform, "ad");
+		EngineHost.Frames(2);
+		RewardMulti popup = ui.GetComponentInChildren<RewardMulti>();
+		Click(ui.shop.transform, "btn_close");
+		EngineHost.Frame();
+		NGUIHost.Click(ui.spinStart);
+		EngineHost.Frame();
+		Assert.Equal(SlotState.Ready, SlotManager.currentState);
+
+		popup.OnCloseButtonClicked();
+		EngineHost.Frame();
+		NGUIHost.Click(ui.spinStart);
+		EngineHost.Frame();
+		Assert.Equal(SlotState.Moving, SlotManager.currentState);
+	}
+
+	[Fact]
 	public void HelpTipShowsTheNextLevelsFigures()
 	{
 		Open();

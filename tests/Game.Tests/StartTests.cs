@@ -74,6 +74,17 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void AClockBehindTheLastCoinTickTakesNoCoinsOnFirstEntry()
+	{
+		PlayerPrefs.SetInt("COINS", 10);
+		PlayerPrefs.SetString("COINDATE", DateTime.Now.AddSeconds(650).Ticks.ToString());
+		LoadStart();
+
+		Assert.Equal(10, (int)Data.coins);
+		Assert.Equal("10", Shown(ui.userCoins));
+	}
+
+	[Fact]
 	public void TheCentredPageIsDescribedAtBoot()
 	{
 		LoadStart();
