@@ -319,6 +319,7 @@ public class UIManagerForMainScene : MonoBehaviour
         else
         {
             SoundManager.Instance.StopMusicSound(soundSetting.bgMusicType);
+            SoundManager.Instance.IsPlayMusicVolume(false);
             SoundManager.Instance.IsPlayFxVolume(false);
         }   
     }

@@ -637,6 +637,7 @@ public class UIManagerForStartScene : MonoBehaviour
         else
         {
             SoundManager.Instance.StopMusicSound(soundSetting.bgMusicType);
+            SoundManager.Instance.IsPlayMusicVolume(false);
             SoundManager.Instance.IsPlayFxVolume(false);
         }
     }

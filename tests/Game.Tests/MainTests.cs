@@ -484,18 +484,32 @@ public class MainTests : GameTest
 		Assert.False(skill.isPlaying);
 	}
 
-	[Fact]
-	public void TheWheelClosingForHero1ResumesStage2Music()
+	static void SpinTheItemWheel()
 	{
-		Main(1);
 		UIManagerForMainScene.Instance.spin.AddItem(TurnplateType.Item);
 		EngineHost.Frames(3);
 		Assert.False(Music.isPlaying);
 		UIManagerForMainScene.Instance.spin.turnplate_item.FirstStartBtnPressed();
 		EngineHost.RunSeconds(7);
 		UIManagerForMainScene.Instance.spin.turnplate_item.SecondGetPressed();
+	}
+
+	[Fact]
+	public void TheWheelClosingForHero1ResumesStage2Music()
+	{
+		Main(1);
+		SpinTheItemWheel();
 		Assert.True(Music.isPlaying);
 		Assert.Equal("bgm_stage2", Music.clip.name);
+	}
+
+	[Fact]
+	public void MusicSavedOffStaysOffWhenTheWheelCloses()
+	{
+		PlayerPrefs.SetInt("MUSIC", 0);
+		Main(0);
+		SpinTheItemWheel();
+		Assert.False(Music.isPlaying);
 	}
 
 	[Fact]
