@@ -121,7 +121,7 @@ public class PlatformInterface
 	public virtual long getServerTime ()
 	{
 		Debug.Log (getPlatform () + ":getServerTime");
-		return Decimal.ToInt64(Decimal.Divide(((new DateTime(DateTime.Now.Ticks)).Ticks - (new DateTime(1970,1,1,8,0,0)).Ticks),10000));
+		return Decimal.ToInt64(Decimal.Divide(DateTime.Now.Ticks - new DateTime(1970,1,1,8,0,0).Ticks,10000));
 	}
 	public virtual int isAndgameSound ()
 	{
