@@ -120,10 +120,10 @@ public class logicManager : MonoBehaviour {
 			// an active skill launches regardless of coins.
 			if (_gm.getCoin () > 0 && _gm._hero == 0 || _gm.getCoin () >4 && _gm._hero == 1 || _sm.blnSkilled == true) {
 
-				Vector3 touchPos1 = Camera.main.WorldToScreenPoint (_gm._maingame.transform.position);
+				Vector3 mainScreenPos = Camera.main.WorldToScreenPoint (_gm._maingame.transform.position);
 				// Keeps only the touch x; y and depth come from the main game object's screen
 				// point, so aiming is sideways only.
-				Vector3 inPos1 = Camera.main.ScreenToWorldPoint (new Vector3 (g.position.x, touchPos1.y, touchPos1.z));//取屏幕触点与猫耳点的屏幕坐标，并将Y值转换为猫耳触点屏幕坐标的Y值
+				Vector3 aimPos = Camera.main.ScreenToWorldPoint (new Vector3 (g.position.x, mainScreenPos.y, mainScreenPos.z));//取屏幕触点与猫耳点的屏幕坐标，并将Y值转换为猫耳触点屏幕坐标的Y值
 				GameObject c = _gm._itemManager.Spawn ((int)_sm._Vcoin, Vector3.zero, true).gameObject;
                 Transform cSkillEff = c.GetComponent<ItemUnit>()._skillCoinEff;
                 
@@ -151,8 +151,8 @@ public class logicManager : MonoBehaviour {
 
 				// Force grows with the distance to the aim point, so taps further to the side
 				// launch harder.
-				Vector3 inPos = inPos1 - heroParent.transform.position; //发射点于发射目标点的距离（射线长度）
-				c.GetComponent<Rigidbody> ().AddForce (inPos*force);//添加金币弹出力
+				Vector3 aimOffset = aimPos - heroParent.transform.position; //发射点于发射目标点的距离（射线长度）
+				c.GetComponent<Rigidbody> ().AddForce (aimOffset*force);//添加金币弹出力
 
 				CoinSpawnTimer = CoinSpawnTimerOffset;//计时器归零
 
@@ -290,11 +290,11 @@ public class logicManager : MonoBehaviour {
     {
       // Integer Random.Range excludes the max, so r is 1 to 100.
       int r = Random.Range(1, 101);
-      int[] temp = _gm._bdm._otherBaseData.DropLimitItemData(r);
+      int[] limitItem = _gm._bdm._otherBaseData.DropLimitItemData(r);
       // With no entry for r, the threshold is still spent.
-      if (temp != null)
+      if (limitItem != null)
       {
-        _gm._itemManager.SpawnLimtItemSp(temp[0], temp[1], 1);
+        _gm._itemManager.SpawnLimtItemSp(limitItem[0], limitItem[1], 1);
       }
       _gm._dataManager.dropCoins -= _gm._bdm._otherBaseData.NeedCoinsForLimitItem;
     }
@@ -456,11 +456,11 @@ public class logicManager : MonoBehaviour {
               GetHintManager.Instance.ShowHint(item);
               break;
             case EItemType.Combo:
-              bool is500;
+              bool chainRestarted;
               // Returns true only at combo 20, where it has already reset and restarted the chain,
               // so the increment is skipped.
-              is500 = startCheckCombo();
-              if (!is500)
+              chainRestarted = startCheckCombo();
+              if (!chainRestarted)
               {
                 _gm.setComboNum(comboNum += 1);
                 startCombo();//开始连击，从掉落nums
@@ -594,9 +594,9 @@ public class logicManager : MonoBehaviour {
 		}
 
 		if (_gm._hero == 0)
-			return (EItemSpVaule)(39 + index);
+			return EItemSpVaule.Egg1 + index;
 		else
-			return (EItemSpVaule)(42 + index);
+			return EItemSpVaule.Egg11 + index;
 	}
 
 	/// <summary>
@@ -616,8 +616,8 @@ public class logicManager : MonoBehaviour {
 	public int RandomSuitTid(){
 		int tier = 0;
 
-		int canRecover = SuitMixedCount (0);
-		if (canRecover > 0) {
+		int mixedCount = SuitMixedCount (0);
+		if (mixedCount > 0) {
 			// Integer range 0 to 1, so tier 1 has even odds, but only once the hero has a mixed
 			// suit at level 0.
 			int rate = Random.Range (0, 2);
@@ -734,13 +734,13 @@ public class logicManager : MonoBehaviour {
         break;
       case 2:
         // Integer range gives 3 to 5 coins.
-        int coinNum = (int)(Random.Range(3, 6));
+        int coinNum = Random.Range(3, 6);
         _gm._itemManager.RandomCoinsToChange(coinNum, CoinChangeType.ToLong);
         EffectManager.Instance.PlayUplineEffect ();
 
         break;
       case 3:
-        _gm._itemManager.SpawnSp((short)(50), true);
+        _gm._itemManager.SpawnSp((int)EItemSpVaule.Key2, true);
         break;
       case 4:
                 
@@ -762,10 +762,10 @@ public class logicManager : MonoBehaviour {
                 }
                 break;
       case 6:
-        _gm._itemManager.SpawnSp(30, true);
+        _gm._itemManager.SpawnSp((int)EItemSpVaule.Ball1, true);
         break;
       case 7:
-        _gm._itemManager.SpawnSp(31, true);
+        _gm._itemManager.SpawnSp((int)EItemSpVaule.Ball2, true);
         break;
       case 8:
                 {
