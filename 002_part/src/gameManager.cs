@@ -49,7 +49,7 @@ public class gameManager : MonoBehaviour {
 		if (SaveDataManager.Instance == null) {
 			// The prefab is expected to assign SaveDataManager.Instance itself. The returned
 			// object is not used here.
-			GameObject obj = (GameObject)GameObject.Instantiate ((GameObject)Resources.Load ("Prefab/SaveDataManager"));
+			GameObject obj = GameObject.Instantiate ((GameObject)Resources.Load ("Prefab/SaveDataManager"));
 			SaveDataManager.Instance.Init (); //Awake里没法保证各个脚本的Awake的执行顺序，只能手动
 		}
 		_saveManager = SaveDataManager.Instance._saveManager;
@@ -132,11 +132,11 @@ public class gameManager : MonoBehaviour {
 			string[] arr = _dataManager.suitData.Split( '/');
 			for(int i=0;i<arr.Length;i++)
 			{
-				string[] temp = arr[i].Split(':');
-				int count = int.Parse(temp[1]);
+				string[] pair = arr[i].Split(':');
+				int count = int.Parse(pair[1]);
 				if(count >0)
 				{
-					int id = int.Parse(temp[0]);
+					int id = int.Parse(pair[0]);
 					suit = Instance._bdm._suitBaseData.getById(id);
 					if(suit != null)
 					{
