@@ -64,7 +64,7 @@ public class ItemManager:MonoBehaviour{
 	public Transform SpawnFreeBoardSp(int id,bool bPlaySound=true){
 		Transform t=_spawn(id,mapManager.Instance.spwanDummy_tableSp.localPosition,bPlaySound);
 		ItemUnit iu=t.GetComponent<ItemUnit>();
-		Transform FreeBoardObj=((Transform)GameObject.Instantiate(UIManagerForMainScene.Instance.freeBoard));
+		Transform FreeBoardObj=GameObject.Instantiate(UIManagerForMainScene.Instance.freeBoard);
 		FreeBoardObj.parent=UIManagerForMainScene.Instance.freeBoardParent;
 		FreeBoardObj.localScale=Vector3.one;
 		iu.SetFreeSlotItem(FreeBoardObj.GetComponent<FreeSlotBoard>());
@@ -80,9 +80,9 @@ public class ItemManager:MonoBehaviour{
 		ItemUnit iu=t.GetComponent<ItemUnit>();
 		Transform timeboardObj;
 		if(type==0){
-			timeboardObj=((Transform)GameObject.Instantiate(UIManagerForMainScene.Instance.timeBoard));
+			timeboardObj=GameObject.Instantiate(UIManagerForMainScene.Instance.timeBoard);
 		}else{
-			timeboardObj=((Transform)GameObject.Instantiate(UIManagerForMainScene.Instance.timeBoardBomb));
+			timeboardObj=GameObject.Instantiate(UIManagerForMainScene.Instance.timeBoardBomb);
 		}
 		timeboardObj.parent=UIManagerForMainScene.Instance.timeBoardParent;
 		timeboardObj.localScale=Vector3.one;
