@@ -31,12 +31,12 @@ public class SpawnManager : MonoBehaviour {
     /// </summary>
     void InitPool()
     {
-        Dictionary<int, ItemBaseData.ItemBaseUnit> list = gameManager.Instance._bdm._itemBaseData.getList();
+        Dictionary<int, ItemBaseData.ItemBaseUnit> itemList = gameManager.Instance._bdm._itemBaseData.getList();
         Object obj = null;
         GameObject prefab = null;
         string path = string.Empty;
         string prefix = string.Empty;
-        foreach (KeyValuePair<int, ItemBaseData.ItemBaseUnit> kpair in list)
+        foreach (KeyValuePair<int, ItemBaseData.ItemBaseUnit> kpair in itemList)
         {
             prefix = gameManager.Instance._itemManager.ItemFloderName(kpair.Value.type);
             // Item prefabs are chosen per hero, so the pools built depend on
@@ -53,9 +53,9 @@ public class SpawnManager : MonoBehaviour {
 
         }
 
-        Dictionary<int, MonsterBaseData.MonsterBaseUnit> list1 = gameManager.Instance._bdm._monsterBaseData.getList();
+        Dictionary<int, MonsterBaseData.MonsterBaseUnit> monsterList = gameManager.Instance._bdm._monsterBaseData.getList();
 
-        foreach (KeyValuePair<int, MonsterBaseData.MonsterBaseUnit> kpair in list1)
+        foreach (KeyValuePair<int, MonsterBaseData.MonsterBaseUnit> kpair in monsterList)
         {
             path = "Prefab/monster/" +kpair.Value.prefab;
             obj = Resources.Load(path);
@@ -81,8 +81,7 @@ public class SpawnManager : MonoBehaviour {
         Transform prefab;
         if (poolParentList.TryGetValue(type, out parent) && poolPrefabList.TryGetValue(type, out prefab))
         {
-            Transform inst =spawnPool.Spawn(prefab,parent);
-			return inst;
+            return spawnPool.Spawn(prefab,parent);
         }
         return null;
      }
