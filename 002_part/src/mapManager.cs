@@ -144,9 +144,9 @@ public class mapManager : MonoBehaviour {
 			}
 		}
 
-		GameObject currentCombphon = gameManager.Instance._itemManager.Spawn(10,Vector3.zero,true).gameObject;
-		currentCombphon.transform.position = new Vector3 (combo_1Position.position.x,combo_1Position.position.y,combo_1Position.position.z);
-		currentCombphon.transform.localScale *= 1.5f;
+		GameObject comboItem = gameManager.Instance._itemManager.Spawn(10,Vector3.zero,true).gameObject;
+		comboItem.transform.position = new Vector3 (combo_1Position.position.x,combo_1Position.position.y,combo_1Position.position.z);
+		comboItem.transform.localScale *= 1.5f;
 	}
 
 	public void Pause(){
