@@ -16,9 +16,6 @@ public class SkillManager : MonoBehaviour {
 
 	public bool blnSkilled = false;//current skill
 	float _time = 0;
-	/// <summary>
-	/// Not used by the shown code.
-	/// </summary>
 	float _lasttime = 0;//pause时间
 	public EItemSpVaule _Vcoin;
 	public int _currHeroSkill;
@@ -41,11 +38,11 @@ public class SkillManager : MonoBehaviour {
 	void Update(){
 
 		if (blnSkilled) {
-			float speed = Time.time - _time;
+			float elapsed = Time.time - _time;
 			// Progress is capped at 1. Example: 3 s into a 5 s skill gives 0.6.
-			float x = (speed / _gm._dataManager.HeroSkillTimer[_currHeroSkill]) > 1.0f ?1.0f:(speed / _gm._dataManager.HeroSkillTimer[_currHeroSkill]);
-			UIManagerForMainScene.Instance.UpdateHeroSkillState (x,_currHeroSkill);
-			if (speed >= _gm._dataManager.HeroSkillTimer[_currHeroSkill]) {
+			float progress = (elapsed / _gm._dataManager.HeroSkillTimer[_currHeroSkill]) > 1.0f ?1.0f:(elapsed / _gm._dataManager.HeroSkillTimer[_currHeroSkill]);
+			UIManagerForMainScene.Instance.UpdateHeroSkillState (progress,_currHeroSkill);
+			if (elapsed >= _gm._dataManager.HeroSkillTimer[_currHeroSkill]) {
 				StopSkill ();
 			}
 		}
