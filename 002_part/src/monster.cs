@@ -172,8 +172,8 @@ public class monster : MonoBehaviour
 			// The roll is 1 to 10000 and arr[2] is a chance in ten-thousandths, so 2500 drops
 			// about a quarter of the time. Each entry rolls afresh, and only the first success
 			// drops.
-			int count = Random.Range(1, 10001);
-			if (count <= arr[2])
+			int roll = Random.Range(1, 10001);
+			if (roll <= arr[2])
 			{
 				DeadEffect(arr[0], arr[1]);
 				gameManager.Instance._itemManager.SpawnMultiple(arr[0], arr[1], SpawnPosType.POS_TableCenter_orderly, 0.2f);
