@@ -21,10 +21,10 @@ public class TableCollectionArea : MonoBehaviour {
         // ItemUnit. Other tags are ignored.
         if (collisionInfo.tag == "coin" && collisionInfo.transform.parent != null)
 		{
-            ItemUnit temp = collisionInfo.transform.parent.GetComponent<ItemUnit>();
-            if (temp != null)
+            ItemUnit item = collisionInfo.transform.parent.GetComponent<ItemUnit>();
+            if (item != null)
             {
-                temp.IsOnTable = bOn;
+                item.IsOnTable = bOn;
             }
 		}
 	}
