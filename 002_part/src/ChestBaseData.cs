@@ -38,7 +38,7 @@ public class ChestBaseData
 	public void InitDataByTable (bool key)
 	{
 		_data = new Dictionary<int, ChestBaseUnit> ();
-		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [15]
+		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.Chest]
                         + ".dat", key);
 		int count = 0;
 		foreach (string temp in t_info) {

@@ -44,7 +44,7 @@ public class DailyMissionBaseData
 	public void InitDataByTable (bool key)
 	{
 		_data = new Dictionary<int, DailyMissionUnit> ();
-		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [8]
+		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.DailyMission]
                         + ".dat", key);
 		int count = 0;
 		foreach (string temp in t_info) {

@@ -25,7 +25,7 @@ public class FruitMachineBaseData
 		_data = new Dictionary<int, FruitMachineUnit> ();
 		
 		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray(BaseDataType.FileHead 
-			+ BaseDataType.FilePath[6]+ ".dat",key);
+			+ BaseDataType.FilePath[(int)BaseDataType.FileType.FruitMachine]+ ".dat",key);
 		
 		// prob carries the previous row's totals, so both type columns become running totals. Rows
 		// 20,30,50 give 20,50,100. probsame is not accumulated.

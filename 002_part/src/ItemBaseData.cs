@@ -47,7 +47,7 @@ public class ItemBaseData
 	public void InitDataByTable (bool key)
 	{
 		_data = new Dictionary<int, ItemBaseUnit> ();
-		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [1]
+		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.Item]
                         + ".dat", key);
 		foreach (string temp in t_info) {
 			string[] t = ReadDatFile.Instance.GetDateByLine (temp);

@@ -25,7 +25,7 @@ public class ItemDropBaseData
 		_data = new Dictionary<int, ItemDropRule> ();
 		
 		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray(BaseDataType.FileHead 
-			+ BaseDataType.FilePath[3]+ ".dat",key);
+			+ BaseDataType.FilePath[(int)BaseDataType.FileType.ItemDrop]+ ".dat",key);
 		int count=0;
 		foreach(string temp in t_info)
 		{

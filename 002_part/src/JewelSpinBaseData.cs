@@ -23,7 +23,7 @@ public class JewelSpinBaseData
 		_data = new Dictionary<int, JewelSpinUnit> ();
 		
 		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray(BaseDataType.FileHead 
-			+ BaseDataType.FilePath[14]+ ".dat",key);
+			+ BaseDataType.FilePath[(int)BaseDataType.FileType.JewelSpin]+ ".dat",key);
 		int j=0;
 		foreach(string temp in t_info)
 		{

@@ -24,7 +24,7 @@ public class LevelBaseData
 	public void InitDataByTable (bool key)
 	{
 		_data = new Dictionary<int, LevelBaseUnit> ();
-		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [0]
+		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.Level]
                         + ".dat", key);
 		foreach (string temp in t_info) {
 			string[] t = ReadDatFile.Instance.GetDateByLine (temp);

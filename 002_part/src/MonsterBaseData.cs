@@ -44,7 +44,7 @@ public class MonsterBaseData
 		_data = new Dictionary<int, MonsterBaseUnit> ();
 		
 		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray(BaseDataType.FileHead 
-			+ BaseDataType.FilePath[4]+ ".dat",key);
+			+ BaseDataType.FilePath[(int)BaseDataType.FileType.Monster]+ ".dat",key);
 		int count=0;
 		foreach(string temp in t_info)
 		{

@@ -12,7 +12,7 @@ public class MonsterRefreshBaseData
 	}
 	public void InitDataByTable (bool key)
 	{
-		ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [5]
+		ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.MonsterRefresh]
                         + ".dat", key);
 	}
 }

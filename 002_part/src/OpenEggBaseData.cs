@@ -25,7 +25,7 @@ public class OpenEggBaseData
 	public void InitDataByTable (bool key)
 	{
 		_data = new Dictionary<int, OpenEggProbUnit[]> ();
-		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [10]
+		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.Egg]
                         + ".dat", key);
 		foreach (string temp in t_info) {
 			string[] t = ReadDatFile.Instance.GetDateByLine (temp);

@@ -53,7 +53,7 @@ public class OtherSettingBaseData
 	public OtherSettingBaseData InitDataByTable (bool key = true)
 	{
 		Dictionary<string,string> v = new Dictionary<string, string> ();
-		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [7]
+		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.OtherSetting]
                         + ".dat", key);
 		foreach (string temp in t_info) {
 			string[] t = ReadDatFile.Instance.GetDateByLine (temp);

@@ -24,9 +24,9 @@ public class ShopBaseData
 	}
 	public void InitDataByTable (bool key)
 	{
-		gemList = Load (11, key);
-		coinList = Load (12, key);
-		itemList = Load (13, key);
+		gemList = Load ((int)BaseDataType.FileType.ShopGem, key);
+		coinList = Load ((int)BaseDataType.FileType.ShopCoin, key);
+		itemList = Load ((int)BaseDataType.FileType.ShopItem, key);
 	}
 	
 	private List<ShopUnit> Load (int fileType, bool key)

@@ -28,7 +28,7 @@ public class SpinBaseData
 	public void InitDataByTable (bool key)
 	{
 		_data = new Dictionary<int, SpinItemUnit> ();
-		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [2]
+		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.Spin]
                         + ".dat", key);
 		// prob carries the previous row's totals per hero, so weights 10,20,70 become 10,30,100.
 		// A weight of 0 stays 0 and the slice is never picked.
