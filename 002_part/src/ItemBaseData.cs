@@ -29,9 +29,9 @@ public class ItemBaseData
 	}
 	
 	private static Converter<string,int> idropdataValue =
-			delegate (string s1){ return int.Parse(s1);};
+			delegate (string s){ return int.Parse(s);};
 	private static Converter<string,int> idropdataScore =
-			delegate (string s2){ return int.Parse(s2);};
+			delegate (string s){ return int.Parse(s);};
 	
 	private Dictionary<int,ItemBaseUnit> _data;
 	
@@ -53,7 +53,7 @@ public class ItemBaseData
 			string[] t = ReadDatFile.Instance.GetDateByLine (temp);
 			int id = int.Parse (t [(int)LevelBaseDataType.id]);
 			int goldvalue=  int.Parse(t [(int)LevelBaseDataType.goldvalue]);
-			if(id==49)
+			if(id==(int)EItemSpVaule.Key1)
 			{
 				keyPrice=goldvalue;	
 			}
