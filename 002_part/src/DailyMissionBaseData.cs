@@ -34,7 +34,7 @@ public class DailyMissionBaseData
 	}
 	
 	private static Converter<string,int> idropdataNum =
-			delegate (string s7){ return int.Parse(s7);};
+			delegate (string s){ return int.Parse(s);};
 	
 	private  Dictionary<int,DailyMissionUnit> _data;
 	
@@ -46,7 +46,6 @@ public class DailyMissionBaseData
 		_data = new Dictionary<int, DailyMissionUnit> ();
 		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.DailyMission]
                         + ".dat", key);
-		int count = 0;
 		foreach (string temp in t_info) {
 			string[] t = ReadDatFile.Instance.GetDateByLine (temp);
 			int id = int.Parse (t [(int)LevelBaseDataType.id]);
@@ -58,14 +57,14 @@ public class DailyMissionBaseData
 			int[] num2= Array.ConvertAll (t [(int)LevelBaseDataType.num2].Split('|'), idropdataNum);
 			
 			int rewardid=int.Parse(t [(int)LevelBaseDataType.rewardid]);
-			int[] num3= Array.ConvertAll (t [(int)LevelBaseDataType.rewardnum1].Split('|'), idropdataNum);
-			int[] num4= Array.ConvertAll (t [(int)LevelBaseDataType.rewardnum2].Split('|'), idropdataNum);
+			int[] rewardnum1= Array.ConvertAll (t [(int)LevelBaseDataType.rewardnum1].Split('|'), idropdataNum);
+			int[] rewardnum2= Array.ConvertAll (t [(int)LevelBaseDataType.rewardnum2].Split('|'), idropdataNum);
 			
 			string[] quest=t[(int)LevelBaseDataType.questdes].Split('|');
 			
 			
 			_data.Add (id,
-			           new DailyMissionUnit (id, type, num1,num2, rewardid, num3, num4,quest));
+			           new DailyMissionUnit (id, type, num1,num2, rewardid, rewardnum1, rewardnum2,quest));
 		}
 		
 	}
