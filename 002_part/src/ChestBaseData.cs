@@ -40,7 +40,6 @@ public class ChestBaseData
 		_data = new Dictionary<int, ChestBaseUnit> ();
 		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.Chest]
                         + ".dat", key);
-		int count = 0;
 		foreach (string temp in t_info) {
 			string[] t = ReadDatFile.Instance.GetDateByLine (temp);
 			int id = int.Parse (t [(int)LevelBaseDataType.id]);
