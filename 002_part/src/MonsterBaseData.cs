@@ -45,7 +45,6 @@ public class MonsterBaseData
 		
 		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray(BaseDataType.FileHead 
 			+ BaseDataType.FilePath[(int)BaseDataType.FileType.Monster]+ ".dat",key);
-		int count=0;
 		foreach(string temp in t_info)
 		{
 			string[] t = ReadDatFile.Instance.GetDateByLine(temp);
@@ -200,15 +199,14 @@ public class MonsterBaseData
 			{
 				// Each entry "k,a,b" maps k to {a,b}. It needs three numbers, and a repeated k in
 				// one column throws.
-				Dictionary<int,int[]> keyv1=new Dictionary<int, int[]>();
+				Dictionary<int,int[]> drops=new Dictionary<int, int[]>();
 				string[] y=data[i].Split('|');
 				foreach(string ystr in y)
 				{
-					string[] j=ystr.Split(',');
-					int[] t=Array.ConvertAll(j, idropdataItem);
-					keyv1.Add(t[0],new int[2]{t[1],t[2]});
+					int[] t=Array.ConvertAll(ystr.Split(','), idropdataItem);
+					drops.Add(t[0],new int[2]{t[1],t[2]});
 				}
-				dropData.Add(keyv1);
+				dropData.Add(drops);
 			}
 			
 			//初始化Boss掉落数据
@@ -216,7 +214,7 @@ public class MonsterBaseData
 			{
 				List<int[]> d=new List<int[]>();	
 				string[] y=databoss[i].Split('|');
-				int keyvs1=0;
+				int total=0;
 				foreach(string ystr in y)
 				{
 					// A "0" entry is skipped, so a column holding only "0" gives an empty list.
@@ -224,14 +222,13 @@ public class MonsterBaseData
 					{
 						continue;
 					}
-					string[] j=ystr.Split(',');
-					int[] tk1=Array.ConvertAll(j, idropdataItem);
+					int[] t=Array.ConvertAll(ystr.Split(','), idropdataItem);
 					// The third number becomes a running total, so 10,30,60 is stored as
 					// 10,40,100.
-					tk1[2]+=keyvs1;
-					keyvs1=tk1[2];
+					t[2]+=total;
+					total=t[2];
 					
-					d.Add(tk1);
+					d.Add(t);
 				}
 				dropDataBoss.Add(d);
 			}
@@ -308,12 +305,12 @@ public class MonsterBaseData
 			
 			for(int i=0;i<u.dropData.Count;i++)
 			{
-				Dictionary<int,int[]> keyv1=new Dictionary<int, int[]>();
+				Dictionary<int,int[]> drops=new Dictionary<int, int[]>();
 				foreach(KeyValuePair<int,int[]> y in u.dropData[i])
 				{
-					keyv1.Add(y.Key,y.Value);
+					drops.Add(y.Key,y.Value);
 				}
-				dropData.Add(keyv1);
+				dropData.Add(drops);
 			}
 			
 			//初始化Boss掉落数据
