@@ -77,9 +77,7 @@ public class SaveManager {
         var itemSaveInfos = new List<ItemSaveInfo>();
         var monsterSaveInfos = new List<MonsterSaveInfo>();
 
-        var instac = gameManager.Instance._itemManager._sm.SpawnedElements();
-
-        foreach (var temp in instac) {
+        foreach (var temp in gameManager.Instance._itemManager._sm.SpawnedElements()) {
             var list = temp.Value;
             foreach (var monsterOrTool in list) {
                 //（本体）小于54的为道具等等
