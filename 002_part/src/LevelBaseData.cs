@@ -30,10 +30,8 @@ public class LevelBaseData
 			string[] t = ReadDatFile.Instance.GetDateByLine (temp);
 			int level = int.Parse (t [(int)LevelBaseDataType.level]);
 			int score = int.Parse (t [(int)LevelBaseDataType.score]);
-			string r1=t[(int)LevelBaseDataType.reward1];
-			int[][] reward1=GetRewardData(r1);
-			string r2=t[(int)LevelBaseDataType.reward2];
-			int[][] reward2=GetRewardData(r2);
+			int[][] reward1=GetRewardData(t[(int)LevelBaseDataType.reward1]);
+			int[][] reward2=GetRewardData(t[(int)LevelBaseDataType.reward2]);
 			_data.Add (level,
 			           new LevelBaseUnit (score, reward1,reward2));
 		}
@@ -84,13 +82,12 @@ public class LevelBaseData
 	/// </summary>
 	private int[][] GetRewardData(string data)
 	{
-		string[] a=data.Split('|');
-		int[][] anArray = new int[a.Length][ ]; 
+		string[] entries=data.Split('|');
+		int[][] anArray = new int[entries.Length][ ]; 
 		int j=0;
-		foreach(string c in a)
+		foreach(string entry in entries)
 		{
-			string[] b=c.Split(',');
-			anArray[j++]=stringArrayToIntArray(b);
+			anArray[j++]=stringArrayToIntArray(entry.Split(','));
 		}
 		return anArray;
 	}
