@@ -24,7 +24,7 @@ public class JewelSpinBaseData
 		
 		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray(BaseDataType.FileHead 
 			+ BaseDataType.FilePath[(int)BaseDataType.FileType.JewelSpin]+ ".dat",key);
-		int j=0;
+		int total=0;
 		foreach(string temp in t_info)
 		{
 			string[] t = ReadDatFile.Instance.GetDateByLine(temp);
@@ -34,9 +34,9 @@ public class JewelSpinBaseData
 			int num= int.Parse (t[(int)LevelBaseDataType.num]);
 			// prob becomes a running total, so weights 10,20,70 are stored as 10,30,100. The last
 			// row's value is the top of the roll range.
-			int prob= int.Parse (t[(int)LevelBaseDataType.prob])+j;
+			int prob= int.Parse (t[(int)LevelBaseDataType.prob])+total;
 			_data.Add(index,new JewelSpinUnit(index,itemid,name,num,prob));
-			j=prob;
+			total=prob;
 		}
 	}
 	
