@@ -374,10 +374,10 @@ public class DataManager
         // The reward timer is the base timer minus the suit level times the unit, with the
         // reduction capped at the configured maximum offset. For example, with a base of 60, a
         // unit of 5 and a maximum of 30, level 4 gives 40 and level 8 gives 30.
-        int hero0OffsetTimer = Hero0Suit[1] * Hero0SuitTimerUnit >= Hero0SuitMaxTimerOffset ? Hero0SuitMaxTimerOffset : Hero0Suit[1] * Hero0SuitTimerUnit;
-        HeroSuitRewardTimer[0] = Hero0SuitBaseTimer - hero0OffsetTimer;
-        hero0OffsetTimer = Hero1Suit[1] * Hero1SuitTimerUnit >= Hero1SuitMaxTimerOffset ? Hero1SuitMaxTimerOffset : Hero1Suit[1] * Hero1SuitTimerUnit;
-        HeroSuitRewardTimer[1] = Hero1SuitBaseTimer - hero0OffsetTimer;
+        int offsetTimer = Hero0Suit[1] * Hero0SuitTimerUnit >= Hero0SuitMaxTimerOffset ? Hero0SuitMaxTimerOffset : Hero0Suit[1] * Hero0SuitTimerUnit;
+        HeroSuitRewardTimer[0] = Hero0SuitBaseTimer - offsetTimer;
+        offsetTimer = Hero1Suit[1] * Hero1SuitTimerUnit >= Hero1SuitMaxTimerOffset ? Hero1SuitMaxTimerOffset : Hero1Suit[1] * Hero1SuitTimerUnit;
+        HeroSuitRewardTimer[1] = Hero1SuitBaseTimer - offsetTimer;
     }
     private void init()
     {
@@ -624,13 +624,13 @@ public class DataManager
             }
             // Uses strictly greater than where SetGameManager uses greater than or equal. Both
             // give the same capped value.
-            int offsetValue2 = 10 * Hero0Suit[0];
-            if (offsetValue2 > MaxLimitOffset)
+            int limitOffset = 10 * Hero0Suit[0];
+            if (limitOffset > MaxLimitOffset)
             {
-                offsetValue2 = MaxLimitOffset;
+                limitOffset = MaxLimitOffset;
             }
 
-            coinRecoverLimit = _gm._bdm._otherBaseData.coinRecoverLimit + offsetValue2;
+            coinRecoverLimit = _gm._bdm._otherBaseData.coinRecoverLimit + limitOffset;
         }
         else
         {
