@@ -29,9 +29,9 @@ public class ItemBaseData
 	}
 	
 	private static Converter<string,int> idropdataValue =
-			delegate (string s1){ return int.Parse(s1);};
+			delegate (string s){ return int.Parse(s);};
 	private static Converter<string,int> idropdataScore =
-			delegate (string s2){ return int.Parse(s2);};
+			delegate (string s){ return int.Parse(s);};
 	
 	private Dictionary<int,ItemBaseUnit> _data;
 	
@@ -47,13 +47,13 @@ public class ItemBaseData
 	public void InitDataByTable (bool key)
 	{
 		_data = new Dictionary<int, ItemBaseUnit> ();
-		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [1]
+		ArrayList t_info = ReadDatFile.Instance.GetFileStringArray (BaseDataType.FileHead + BaseDataType.FilePath [(int)BaseDataType.FileType.Item]
                         + ".dat", key);
 		foreach (string temp in t_info) {
 			string[] t = ReadDatFile.Instance.GetDateByLine (temp);
 			int id = int.Parse (t [(int)LevelBaseDataType.id]);
 			int goldvalue=  int.Parse(t [(int)LevelBaseDataType.goldvalue]);
-			if(id==49)
+			if(id==(int)EItemSpVaule.Key1)
 			{
 				keyPrice=goldvalue;	
 			}
