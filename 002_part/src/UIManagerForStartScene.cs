@@ -232,9 +232,9 @@ public class UIManagerForStartScene : MonoBehaviour
         CommonMethods.DspNumNGUI((int)_datamanager.poolCoins[1], poolcoins1, false, NumAlignType.Center, 18);
         CommonMethods.DspNumNGUI((int)_datamanager.poolCoins[2], poolcoins2, false, NumAlignType.Center, 18);
 
-        CommonMethods.DspNumNGUI((int)_datamanager.level[0], numLv_hero0, false, NumAlignType.Center, 18);
-        CommonMethods.DspNumNGUI((int)_datamanager.level[1], numLv_hero1, false, NumAlignType.Center, 18);
-        CommonMethods.DspNumNGUI((int)_datamanager.level[2], numLv_hero2, false, NumAlignType.Center, 18);
+        CommonMethods.DspNumNGUI(_datamanager.level[0], numLv_hero0, false, NumAlignType.Center, 18);
+        CommonMethods.DspNumNGUI(_datamanager.level[1], numLv_hero1, false, NumAlignType.Center, 18);
+        CommonMethods.DspNumNGUI(_datamanager.level[2], numLv_hero2, false, NumAlignType.Center, 18);
 
         CommonMethods.DspNumNGUI((int)_datamanager.gems, userGems, false, NumAlignType.Left, 18);
         initUserCoins();
@@ -690,9 +690,9 @@ public class UIManagerForStartScene : MonoBehaviour
 
         // In stageLockInfos, 1 means unlocked and 0 means locked, despite the variable name; the
         // start button is live only when the stage is unlocked and coins still meet its threshold.
-        bool isLock = _datamanager.stageLockInfos[stagePageIdx] == 1 ? true : false;
+        bool isUnlocked = _datamanager.stageLockInfos[stagePageIdx] == 1 ? true : false;
         bool isCoinsUp = _datamanager.coins >= _datamanager.coinLimitToStage[stagePageIdx];
-        if (isLock && isCoinsUp)
+        if (isUnlocked && isCoinsUp)
         {
             startBtn.GetComponent<TweenScale>().enabled = true;
             GrayUIController.Instance.ChangeUISpriteToGray(startBtn.GetComponent<UISprite>(), false);
@@ -847,7 +847,7 @@ public class UIManagerForStartScene : MonoBehaviour
 
 
 
-        if (stagePageIdx == 2)
+        if (stagePageIdx == (int)HeroType.Slots)
         {
             _datamanager.setGotoSceneName(sceneType.slots.ToString());
         }
@@ -1082,7 +1082,7 @@ public class UIManagerForStartScene : MonoBehaviour
         // Effect camera is turned off while the reward panel is open.
         effectCamera.SetActive(false);
 
-        GameObject obj = Instantiate(rewardMultiPrefab) as GameObject;
+        GameObject obj = Instantiate(rewardMultiPrefab);
         RewardMulti multi = obj.GetComponent<RewardMulti>();
 
         obj.transform.parent = transform;
