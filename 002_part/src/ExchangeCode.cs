@@ -109,7 +109,7 @@ public class ExchangeCode : MonoBehaviour
         // An unknown type or an index out of range adds nothing.
         if (grid != null)
         {
-            GameObject obj = GameObject.Instantiate(singleTemp) as GameObject;
+            GameObject obj = GameObject.Instantiate(singleTemp);
             obj.transform.parent = grid;
             // childCount already includes the new row. For example, the third row goes to y -290.
             obj.transform.localPosition = new Vector3(0, -145f * (grid.childCount - 1), 0);
@@ -126,13 +126,13 @@ public class ExchangeCode : MonoBehaviour
                 obj.name = "item_" + (50 - grid.childCount);
                 grid.GetComponent<UIGrid>().Reposition();
             }
-            ExchangeCodeItem ex = obj.GetComponent<ExchangeCodeItem>();
-            ex.CodeType = type;
-            ex.Index = index;
-            ex.SetCode(code);
-            ex.ValidCodeEvent += HasValidCodeNotify;
-            ex.InvalidCodeEvent += InvalidCodeNotify;
-            codeList.Add(ex);
+            ExchangeCodeItem item = obj.GetComponent<ExchangeCodeItem>();
+            item.CodeType = type;
+            item.Index = index;
+            item.SetCode(code);
+            item.ValidCodeEvent += HasValidCodeNotify;
+            item.InvalidCodeEvent += InvalidCodeNotify;
+            codeList.Add(item);
         }
     }
 
