@@ -35,7 +35,7 @@ public class ButtonCDController : MonoBehaviour
 	
     public void StartCD(UIButton targetBtn, float duration)
     {
-        GameObject newMask = GameObject.Instantiate(mask.gameObject) as GameObject;
+        GameObject newMask = GameObject.Instantiate(mask.gameObject);
         newMask.SetActive(true);
         newMask.transform.parent = targetBtn.transform;
         newMask.transform.localScale = Vector3.one;
