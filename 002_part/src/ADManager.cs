@@ -24,8 +24,7 @@ public class ADManager
         {
             if (me == null)
             {
-                ADManager am = new ADManager();
-                me = am;
+                me = new ADManager();
             }
             return me;
         }
