@@ -53,16 +53,16 @@ public class CollectionMonsterManager : MonoBehaviour {
     /// </summary>
     public void InitMonsters()
     {
-        foreach (CollectionMonster uni in monsterList)
+        foreach (CollectionMonster monster in monsterList)
         {
             // Dictionary.Add throws on a repeated type, so every type in monsterList must be
             // unique.
-            monsterMap.Add(uni.type, uni);
+            monsterMap.Add(monster.type, monster);
         }
 
-        Dictionary<int, MonsterBaseData.MonsterBaseUnit> dicts = gameManager.Instance._bdm._monsterBaseData.getList();
+        Dictionary<int, MonsterBaseData.MonsterBaseUnit> monsterData = gameManager.Instance._bdm._monsterBaseData.getList();
         int count=0;
-        foreach (KeyValuePair<int, MonsterBaseData.MonsterBaseUnit> pair in dicts)
+        foreach (KeyValuePair<int, MonsterBaseData.MonsterBaseUnit> pair in monsterData)
         {
             if (monsterMap.ContainsKey((MonsterType)pair.Key))
             {
