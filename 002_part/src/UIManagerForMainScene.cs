@@ -181,9 +181,9 @@ public class UIManagerForMainScene : MonoBehaviour
         // GetScore(3)=1000 and GetScore(4)=2000 gives 500 of 1000. At level 1 the base is 0.
         int lastExp = 0;
         if (_gm._dataManager.level[_gm._hero] > 1)
-            lastExp = _gm._bdm._levelBaseData.GetScore((int)_gm._dataManager.level[_gm._hero]);
-        int currExp = (int)_gm._dataManager.exp[_gm._hero] - lastExp;
-        int toNextExp = _gm._bdm._levelBaseData.GetScore((int)_gm._dataManager.level[_gm._hero] + 1) - lastExp;
+            lastExp = _gm._bdm._levelBaseData.GetScore(_gm._dataManager.level[_gm._hero]);
+        int currExp = _gm._dataManager.exp[_gm._hero] - lastExp;
+        int toNextExp = _gm._bdm._levelBaseData.GetScore(_gm._dataManager.level[_gm._hero] + 1) - lastExp;
         _gm._expBunnerManager.UpdateExp(currExp, toNextExp);
 
         for (int i = 0; i < 2; i++)
