@@ -98,7 +98,7 @@ public class RewardMulti : OrderlyWindow
 
 	void ShowItem(RewardInfo info)
 	{
-		GameObject obj = Instantiate(itemTemp) as GameObject;
+		GameObject obj = Instantiate(itemTemp);
 		obj.transform.parent = grid.transform;
 		obj.SetActive(true);
 		if (info.type < RewardInfo.SuitFlag)
