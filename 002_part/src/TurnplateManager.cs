@@ -106,7 +106,7 @@ public class TurnplateManager : OrderlyWindow {
 			info1.type = result1.itemid;
 			info1.count = (int)(result1.num[gameManager.Instance._hero]*factor);
 			_rewardInfos.Add(info1);
-			RewardMulti mul = UIManagerForMainScene.Instance.MultiReward(_rewardInfos,true,true);
+			UIManagerForMainScene.Instance.MultiReward(_rewardInfos,true,true);
 		}
 		if(result1 != null)
 			Debug.Log("TurnplateAward_item@@@@@@@@result itemid=" + result1.itemid + " num=" +result1.num + "   facotr=" + factor);
@@ -132,7 +132,7 @@ public class TurnplateManager : OrderlyWindow {
 		}
 
 		EndTrunplate();
-		RewardMulti mul = UIManagerForMainScene.Instance.MultiReward(_rewardInfos,true,true);
+		UIManagerForMainScene.Instance.MultiReward(_rewardInfos,true,true);
 	}
 
 
