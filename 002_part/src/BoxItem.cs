@@ -232,7 +232,7 @@ public class BoxItem : MonoBehaviour {
 
             // Turns the item id into a zero-based tier index for tracking, which assumes the
             // Common id is 45.
-            int chestType = (int)type - 45;
+            int chestType = (int)type - (int)BoxType.Common;
             BuriedPoint.CollectOpenChestPoint(chestType);
 
             // Locks every chest button so no second open starts during the delay.
