@@ -78,7 +78,7 @@ public class CollectionInfo_sell : MonoBehaviour
         RewardInfo info = new RewardInfo();
 
         // Type 1 is taken here as the gold reward.
-        info.type = 1;
+        info.type = (int)EItemSpVaule.Coin1;
         // Pays the shown price, which add/reduce keep at sellvalue times count.
         info.count = int.Parse(sellPrice.text);
 

@@ -36,11 +36,11 @@ public class TrunplatBanner_item : MonoBehaviour {
 	/// icons as they were.
 	/// </summary>
 	public void SetSpace1(int itemid){
-		if(itemid == 1){
+		if(itemid == (int)EItemSpVaule.Coin1){
 			iconCoin.gameObject.SetActive(true);
-			iconCoin.GetComponent<UISprite>().spriteName = gameManager.Instance._bdm._itemBaseData.GetItemBaseUnit(1).icon[gameManager.Instance._hero] ;
+			iconCoin.GetComponent<UISprite>().spriteName = gameManager.Instance._bdm._itemBaseData.GetItemBaseUnit((int)EItemSpVaule.Coin1).icon[gameManager.Instance._hero] ;
 			iconChip.gameObject.SetActive(false);
-		}else if(itemid == 6){
+		}else if(itemid == RewardMulti.GemId){
 			iconCoin.gameObject.SetActive(false);
 			iconChip.gameObject.SetActive(true);
 		}

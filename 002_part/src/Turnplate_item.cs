@@ -36,7 +36,7 @@ public class Turnplate_item : MonoBehaviour {
 	void Start () {
 		InitItems();
 		PrepareFor(1);
-		centerCoinIcon.spriteName = gameManager.Instance._bdm._itemBaseData.GetItemBaseUnit(1).icon[gameManager.Instance._hero];
+		centerCoinIcon.spriteName = gameManager.Instance._bdm._itemBaseData.GetItemBaseUnit((int)EItemSpVaule.Coin1).icon[gameManager.Instance._hero];
 	}
 
 	void InitItems(){
@@ -197,7 +197,7 @@ public class Turnplate_item : MonoBehaviour {
 		banner.SetSpace1(last1stAward.itemid);
 		banner.SetSpace2(last1stAward.num[gameManager.Instance._hero]);
 		// Any item other than 1 shows the chip icon and chip sound.
-		if(last1stAward.itemid == 1){
+		if(last1stAward.itemid == (int)EItemSpVaule.Coin1){
 			centerIconCoin.gameObject.SetActive(true);
 			centerIconChip.gameObject.SetActive(false);
 			SoundManager.Instance.PlaySoundOverlap(SoundType.sys_spincoin,false);

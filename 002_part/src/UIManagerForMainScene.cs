@@ -464,13 +464,13 @@ public class UIManagerForMainScene : MonoBehaviour
           CommonMethods.DspNumNGUI(curCombo + 1, comboNum_2, false, NumAlignType.Center, 18);
 
         }
-        else if (nextComboData.itemid == 1)
+        else if (nextComboData.itemid == (int)EItemSpVaule.Coin1)
         {
           ComboGem.gameObject.SetActive(false);
           NextCombo.gameObject.SetActive(false);
           ComboCoin.gameObject.SetActive(true);
         }
-        else if (nextComboData.itemid == 6)
+        else if (nextComboData.itemid == RewardMulti.GemId)
         {
           NextCombo.gameObject.SetActive(false);
           ComboCoin.gameObject.SetActive(false);

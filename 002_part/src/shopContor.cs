@@ -135,11 +135,11 @@ public class shopContor : MonoBehaviour {
 	}
 
 	public void OnCoinADClicked(){
-		ADManager.Instance.advertisement(ADManager.ADType.FromShopCoinPage, delegate { ADReward(1, adCoins); });
+		ADManager.Instance.advertisement(ADManager.ADType.FromShopCoinPage, delegate { ADReward((int)EItemSpVaule.Coin1, adCoins); });
 	}
 
 	public void OnGemADClicked(){
-		ADManager.Instance.advertisement(ADManager.ADType.FromShopGemPage, delegate { ADReward(6, adGems); });
+		ADManager.Instance.advertisement(ADManager.ADType.FromShopGemPage, delegate { ADReward(RewardMulti.GemId, adGems); });
 	}
 
 	/// <summary>
