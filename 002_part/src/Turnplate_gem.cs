@@ -165,7 +165,7 @@ public class Turnplate_gem : MonoBehaviour {
 				destnation = ele.Key;
 				if(index == 1){
 					last1stResult = ele.Value;
-					callBack = End1stRotate1;
+					callBack = End1stRotate;
 				}else {
 					// If the roll repeats the first gem, another slice is picked uniformly from
 					// the rest, ignoring prob.
@@ -173,7 +173,7 @@ public class Turnplate_gem : MonoBehaviour {
 						destnation = ReRandomIndexExceptFirstResult();
 					}
 					last2ndResult = items[destnation];
-					callBack = End2ndRotate2;
+					callBack = End2ndRotate;
 				}
 				break;
 			}
@@ -193,9 +193,9 @@ public class Turnplate_gem : MonoBehaviour {
 		if(index == 1){
 			// Ten extra full turns come before the final angle, reached in 6 seconds with an
 			// ease-out, so the wheel slows onto the result.
-			table.DORotate(new Vector3(0,0,(3600 +　dest ) * -1) ,6,RotateMode.FastBeyond360).SetEase(Ease.OutCubic).OnComplete(End1stRotate1);
+			table.DORotate(new Vector3(0,0,(3600 +　dest ) * -1) ,6,RotateMode.FastBeyond360).SetEase(Ease.OutCubic).OnComplete(End1stRotate);
 		}else {
-			table.DORotate(new Vector3(0,0,(3600 +　dest ) * -1) ,6,RotateMode.FastBeyond360).SetEase(Ease.OutCubic).OnComplete(End2ndRotate2);
+			table.DORotate(new Vector3(0,0,(3600 +　dest ) * -1) ,6,RotateMode.FastBeyond360).SetEase(Ease.OutCubic).OnComplete(End2ndRotate);
 		}
 	}
 
@@ -203,13 +203,13 @@ public class Turnplate_gem : MonoBehaviour {
 		tipAnim.SetTrigger("shake");
 	}
 
-	void End1stRotate1(){
+	void End1stRotate(){
 		Set1stResultToUI();
 		btn1st.enabled = false;
 		btn1st.gameObject.SetActive(false);
 	}
 
-	void End2ndRotate2(){
+	void End2ndRotate(){
 		
 		Debug.Log("End2ndRotate@@@@@@@@@@@@@=========================;");
 		Set2ndResultToUI();
