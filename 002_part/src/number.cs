@@ -14,13 +14,13 @@ public class number : MonoBehaviour {
 		string numNoLast = prefNum.Remove (prefNum.Length-1,1); //移除最后一位
 		int series = _num.ToString().Length;
 		
-		char[] temp = _num.ToString().ToCharArray();
+		char[] digits = _num.ToString().ToCharArray();
 		
 		for (int i=0; i<num.Length; i++) {
 			if(i < series){
 				num[i].SetActive(true);
-				int iden = int.Parse(temp[i].ToString());
-				num[i].GetComponent<UISprite>().spriteName = numNoLast+iden.ToString();
+				int digit = int.Parse(digits[i].ToString());
+				num[i].GetComponent<UISprite>().spriteName = numNoLast+digit.ToString();
 			}
 			else
 				num[i].SetActive(false);
