@@ -63,8 +63,8 @@ public class SuitRewardRecover : MonoBehaviour {
         _dm = gameManager.Instance._dataManager;
         _slist = new List<SuitRewardRecoverUnit>();
         // Enabled state is read from the suit data once, at Start.
-        AddReward(new SuitRewardRecoverUnit(_dm.Hero0Suit[1] > 0, 100, 1, 20, 50));
-        AddReward(new SuitRewardRecoverUnit(_dm.Hero1Suit[1] > 0, 100, 6, 1, 2));
+        AddReward(new SuitRewardRecoverUnit(_dm.Hero0Suit[1] > 0, 100, (int)EItemSpVaule.Coin1, 20, 50));
+        AddReward(new SuitRewardRecoverUnit(_dm.Hero1Suit[1] > 0, 100, RewardMulti.GemId, 1, 2));
         
 	}
     public void AddReward(SuitRewardRecoverUnit reward)
