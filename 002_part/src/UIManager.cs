@@ -124,12 +124,11 @@ public class UIManager : MonoBehaviour {
 
             CommonMethods.DspNumNGUI(0, rewardCoins, false, NumAlignType.Left, 18);
 
-            int poolTmp = (int)_dataManager.poolCoins[_hero];
-            CommonMethods.DspNumNGUI(poolTmp, poolCoins, true, NumAlignType.Left, 18);
+            CommonMethods.DspNumNGUI((int)_dataManager.poolCoins[_hero], poolCoins, true, NumAlignType.Left, 18);
 
             CommonMethods.DspNumNGUI(_dataManager.jackpotPoint_3rd, jackpotcurr, true, NumAlignType.Right, 14);
             // Fixed value shown as the jackpot target. It is not read from saved data.
-            CommonMethods.DspNumNGUI(30, jackpotTarget, true, NumAlignType.Left, 14);
+            CommonMethods.DspNumNGUI(DataManager.maxJackpotPoint_3rd, jackpotTarget, true, NumAlignType.Left, 14);
 
 
             UpdateLevel();
@@ -525,7 +524,7 @@ public class UIManager : MonoBehaviour {
     /// </summary>
     public RewardMulti MultiReward(List<RewardInfo> list, bool toTable, bool showNow)
     {
-        GameObject obj = Instantiate(rewardMultiPrefab) as GameObject;
+        GameObject obj = Instantiate(rewardMultiPrefab);
         RewardMulti rm = obj.GetComponent<RewardMulti>();
         obj.transform.parent = this.transform;
         obj.transform.localPosition = Vector3.zero;
@@ -714,8 +713,7 @@ public class UIManager : MonoBehaviour {
         if (logicManager.Instance != null)
             logicManager.Instance.CancelAvertiseDelay();
         if (!gameObject.activeSelf) return;
-        OrderlyWindow oWnd = wnd.GetComponent<OrderlyWindow>();
-        if (oWnd != null) {
+        if (wnd.GetComponent<OrderlyWindow>() != null) {
             if (currShowOrderlyWnd == wnd) 
                 currShowOrderlyWnd = null;
         }
