@@ -125,8 +125,7 @@ public class SlotEffectManager : MonoBehaviour
         Transform parent_;
         if (poolParentList.TryGetValue(type, out parent_))
         {
-            Transform trans = spawnPool.Spawn(type, parent_);
-            return trans;
+            return spawnPool.Spawn(type, parent_);
         }
         return null;
     }
@@ -264,7 +263,6 @@ public class SlotEffectManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         Transform effect = SpwanFromPool("flySlot");
         Transform icon = effect.Find("icon");
-        MeshRenderer mr = icon.GetComponent<MeshRenderer>();
         icon.GetComponent<MeshRenderer>().material.mainTexture = SlotManager.Instance.GetTexture(slot.Data.m_icon);
 
         Vector3 fromPos = slotPosArr[slotIdx].position;
@@ -658,9 +656,8 @@ public class SlotEffectManager : MonoBehaviour
     {
         // Maps a point through screen space. The screen z, a distance from slotCamera, is reused
         // as the depth for mainCamera.
-        Vector3 uicPos = slotCamera.WorldToScreenPoint(slotCamPos);
-        Vector3 uiWorldPoi = mainCamera.ScreenToWorldPoint(uicPos);
-        return uiWorldPoi;
+        Vector3 screenPos = slotCamera.WorldToScreenPoint(slotCamPos);
+        return mainCamera.ScreenToWorldPoint(screenPos);
     }
 
 }
