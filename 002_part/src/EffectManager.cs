@@ -104,8 +104,7 @@ public class EffectManager : MonoBehaviour {
     private Transform SpwanFromPool(EffectType type) {
         Transform paTrans;
         if (poolParentList.TryGetValue(type, out paTrans)) {
-            var obj = spawnPool.Spawn(type.ToString(), paTrans);
-            return obj;
+            return spawnPool.Spawn(type.ToString(), paTrans);
         }
         return null;
     }
@@ -191,28 +190,28 @@ public class EffectManager : MonoBehaviour {
     /// valid until then (2 s by default).
     /// </summary>
     public Transform PlayEffect(EffectType type, Vector3 pos, float delaytime = 2f) {
-        var paTrans = SpwanFromPool(type);
-        if (paTrans != null) {
-            paTrans.position = pos;
-            PlayParticle(paTrans);
-            DespawnFromPool(type, paTrans, delaytime);
+        var effect = SpwanFromPool(type);
+        if (effect != null) {
+            effect.position = pos;
+            PlayParticle(effect);
+            DespawnFromPool(type, effect, delaytime);
         }
-        return paTrans;
+        return effect;
     }
 
     public void PlayMonsterDeadEffect(Transform beginTrans) {
-        var paTrans = SpwanFromPool(EffectType.EFF_MonsterDead);
-        if (paTrans != null) {
+        var effect = SpwanFromPool(EffectType.EFF_MonsterDead);
+        if (effect != null) {
             var pos = beginTrans.position;
             // Offsets the effect above and in front of the monster, tilted by -45°, so it stays
             // visible to the table camera.
             pos.y += 15;
             pos.z += 40;
 
-            paTrans.position = pos;
-            paTrans.localRotation = Quaternion.Euler(new Vector3(-45, 0, 0));
-            PlayParticle(paTrans);
-            DespawnFromPool(EffectType.EFF_MonsterDead, paTrans, 0.9f);
+            effect.position = pos;
+            effect.localRotation = Quaternion.Euler(new Vector3(-45, 0, 0));
+            PlayParticle(effect);
+            DespawnFromPool(EffectType.EFF_MonsterDead, effect, 0.9f);
         }
     }
 
