@@ -17,7 +17,7 @@ public class ExpBunnerMananger : MonoBehaviour {
 		GetComponent<MeshRenderer> ().material.mainTextureOffset = new Vector2 (expValue>expmax? expmax:expValue , 0);
 
 		// Floored percent, e.g. 59.9 shows 59.
-		float num = Mathf.Floor (exp * 100f / totalExp);
-		CommonMethods.DspNumNGUI (num, numProcess,false,NumAlignType.Center,14f);
+		float percent = Mathf.Floor (exp * 100f / totalExp);
+		CommonMethods.DspNumNGUI (percent, numProcess,false,NumAlignType.Center,14f);
 	}
 }
