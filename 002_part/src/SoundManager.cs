@@ -124,8 +124,8 @@ public class SoundManager : MonoBehaviour
 	            if (name == fxClip[i].name)
 	            {				
 					// Always spawns the first prefab of the Sounds pool.
-					Transform pos = spawnPool.Spawn(spawnPool._perPrefabPoolOptions[0].prefab);
-					PooledSound instAudio = pos.GetComponent<PooledSound>();	
+					Transform soundTrans = spawnPool.Spawn(spawnPool._perPrefabPoolOptions[0].prefab);
+					PooledSound instAudio = soundTrans.GetComponent<PooledSound>();	
 					
 					instAudio.audioSrc.clip = fxClip[i];
 					instAudio.audioSrc.volume = fxVolume;
@@ -135,7 +135,7 @@ public class SoundManager : MonoBehaviour
 					instAudio.OnSpawned();
 					
 					if(spawnPool._perPrefabPoolOptions.Count > 0){
-						pos.parent = spawnPool._perPrefabPoolOptions[0].parent;
+						soundTrans.parent = spawnPool._perPrefabPoolOptions[0].parent;
 					}
 					
 		
@@ -267,8 +267,8 @@ public class SoundManager : MonoBehaviour
             {
                 if (name == musicClip[i].name)
                 {
-					Transform pos = spawnPool.Spawn("AudioModel");
-					PooledSound instAudio = pos.GetComponent<PooledSound>();	
+					Transform soundTrans = spawnPool.Spawn("AudioModel");
+					PooledSound instAudio = soundTrans.GetComponent<PooledSound>();	
 					
 					AudioSource source = instAudio.audioSrc;
 					source.clip = musicClip[i];
@@ -278,7 +278,7 @@ public class SoundManager : MonoBehaviour
 					instAudio.OnSpawned();
 					
 					if(spawnPool._perPrefabPoolOptions.Count > 0){
-						pos.parent = spawnPool._perPrefabPoolOptions[0].parent;
+						soundTrans.parent = spawnPool._perPrefabPoolOptions[0].parent;
 					}
 					
 			
