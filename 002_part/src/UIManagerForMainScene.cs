@@ -629,7 +629,7 @@ public class UIManagerForMainScene : MonoBehaviour
 
     /// <summary>
     /// The collider is toggled only for an owned skill. The cooldown sound plays only on a change
-    /// to ready, because the effect's previous state is read before line 619 sets it.
+    /// to ready, because the effect's previous state is read before the last line sets it.
     /// </summary>
     public void UpdateHeroSkillButton(bool value, int hero, bool own)
     {
